@@ -1,0 +1,12 @@
+namespace StockCal.Data
+{
+    public enum OptionType
+    {
+        BuyCall,
+        BuyPut,
+        SellCall,
+        SellPut,
+        BuyFuture,
+        SellFuture
+    }
+}

@@ -1,0 +1,9 @@
+namespace StockCal.Helper
+{
+    public interface IDeviceHelper
+    {
+        void PrepareInterstitialAd();
+        void ShowInterstitialAd();
+        void ExitApp();
+    }
+}
