@@ -1,0 +1,136 @@
+using StockCal.AppPages;
+using StockCal.AppPages.tools;
+using StockCal.controls;
+using Xamarin.Forms;
+using Xunit;
+
+namespace StockCal.Tests
+{
+    public class CalculatorTests : PageTest
+    {
+        [Fact]
+        public void SipCalculatorComputesEachDepositFrequency()
+        {
+            var page = Open(new SipCaculator());
+            Assert.Equal("25290.86", Text(page, "lblMaturity"));
+            Assert.Equal("24000", Text(page, "lblTotal"));
+
+            Named<RadioButton>(page, "rdoQuatery").IsChecked = true;
+            Assert.False(Named<RadioButton>(page, "rdoMonthly").IsChecked);
+            Click(page, "Calculate");
+            Assert.Equal("8463.37", Text(page, "lblMaturity"));
+            Assert.Equal("8000", Text(page, "lblTotal"));
+
+            Named<RadioButton>(page, "rdoHalfYearly").IsChecked = true;
+            Click(page, "Calculate");
+            Assert.Equal("4256.33", Text(page, "lblMaturity"));
+
+            Named<RadioButton>(page, "rdoYearly").IsChecked = true;
+            Click(page, "Calculate");
+            Assert.Equal("2152.5", Text(page, "lblMaturity"));
+            Assert.False(Named<RadioButton>(page, "rdoHalfYearly").IsChecked);
+        }
+
+        [Fact]
+        public void SipCalculatorAsksForAnEmptyField()
+        {
+            var page = Open(new SipCaculator());
+            Type(page, "txtRate", " ");
+            Click(page, "Calculate");
+            var info = Named<PopupMessageCtl>(page, "ctlInfo");
+            Assert.True(info.IsVisible);
+            Assert.Equal("Enter interest rate.", Text(info, "lblMessage"));
+            Assert.Equal("Info", Text(info, "lblHeader"));
+        }
+
+        [Fact]
+        public void SimpleInterest()
+        {
+            var page = Open(new InterestCalc(1));
+            Assert.Equal("Simple Interest Calculator", page.Title);
+            Assert.Equal("1140", Text(page, "lblMaturity"));
+            Type(page, "txtAmt", "5000");
+            Type(page, "txtIncomeTax", "3");
+            Click(page, "Calculate");
+            Assert.Equal("6050", Text(page, "lblMaturity"));
+            Assert.Equal("1050", Text(page, "lblTotal"));
+        }
+
+        [Fact]
+        public void CompoundInterestForEachMaturity()
+        {
+            var page = Open(new InterestCalc(2));
+            Assert.True(Named<Grid>(page, "grdComp").IsVisible);
+            Assert.False(Named<Grid>(page, "grdSimple").IsVisible);
+            Assert.Equal("1144.9", Text(page, "lblCompMaturity"));
+            Assert.Equal("1147.52", Text(page, "lblHalfMaturity"));
+            Assert.Equal("1148.88", Text(page, "lblQtyMaturity"));
+            Assert.Equal("1149.81", Text(page, "lblMonthMaturity"));
+            Assert.Equal("1150.17", Text(page, "lblWeekMaturity"));
+        }
+
+        [Fact]
+        public void DailyInterestNeedsNoTenure()
+        {
+            var page = Open(new InterestCalc(3));
+            Assert.False(Named<Entry>(page, "txtIncomeTax").IsVisible);
+            Assert.Equal("200100", Text(page, "lblMaturity"));
+            Assert.Equal("100", Text(page, "lblTotal"));
+            Type(page, "txtAmt", "");
+            Click(page, "Calculate");
+            Assert.Equal("Enter principal amount.", Text(Named<PopupMessageCtl>(page, "ctlInfo"), "lblMessage"));
+        }
+
+        [Fact]
+        public void GreekCalculatorPricesOnAppearingAndOnCalculate()
+        {
+            var page = Open(new GreekCalc());
+            Assert.Equal("2.086", Text(page, "lblOptionCall"));
+            Assert.Equal("3.710", Text(page, "lblOptionput"));
+            Assert.Equal(Text(page, "lblGammaCall"), Text(page, "lblGammaput"));
+            Type(page, "txtDividend", "0");
+            Click(page, "Calculate");
+            Assert.NotEqual("2.086", Text(page, "lblOptionCall"));
+            Assert.StartsWith("0.5", Text(page, "lblDeltaCall"));
+            Assert.StartsWith("-0.4", Text(page, "lblDeltaput"));
+            Assert.StartsWith("-", Text(page, "lblThetaCall"));
+            Assert.StartsWith("-", Text(page, "lblRhoput"));
+        }
+
+        [Fact]
+        public void GreekCalculatorAsksForAnEmptyField()
+        {
+            var page = Open(new GreekCalc());
+            Type(page, "txtVol", "");
+            Click(page, "Calculate");
+            Assert.Equal("Enter Annual volatility", Text(Named<PopupMessageCtl>(page, "ctlInfo"), "lblMessage"));
+        }
+
+        [Fact]
+        public void VixRangesFromNiftyAndVix()
+        {
+            var page = Open(new vix());
+            Assert.Equal("12600", Text(page, "lblAnnualHigh"));
+            Assert.Equal("5400", Text(page, "lblAnnualLow"));
+            Assert.Equal("10039", Text(page, "lblMonthlyHigh"));
+            Assert.Equal("7961", Text(page, "lblMonthlyLow"));
+            Type(page, "txtIndex", "20000");
+            Type(page, "txtVix", "10");
+            Click(page, "Calculate");
+            Assert.Equal("22000", Text(page, "lblAnnualHigh"));
+            Assert.Equal("18000", Text(page, "lblAnnualLow"));
+            Assert.Equal("20105", Text(page, "lblDailyHigh"));
+        }
+
+        [Fact]
+        public void VixRejectsANonNumber()
+        {
+            var page = Open(new vix());
+            Type(page, "txtVix", "abc");
+            Click(page, "Calculate");
+            Assert.Equal("Enter valid value for VIX.", Alert().Message);
+            Answer("OK");
+            Assert.Equal("12600", Text(page, "lblAnnualHigh"));
+        }
+    }
+}

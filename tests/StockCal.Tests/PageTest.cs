@@ -1,0 +1,68 @@
+using System;
+using System.Collections.Generic;
+using System.IO;
+using System.Linq;
+using Xamarin.Essentials;
+using Xamarin.Forms;
+using Xamarin.Forms.Internals;
+using Xunit;
+
+[assembly: CollectionBehavior(DisableTestParallelization = true)]
+
+namespace StockCal.Tests
+{
+    /// <summary>Runs pages as the app does: one UI thread, the App's resources, a navigation stack.</summary>
+    public abstract class PageTest : IDisposable
+    {
+        protected readonly UiThread Ui = UiThread.Install();
+        protected readonly App App;
+        protected readonly string DataFolder = Directory.CreateTempSubdirectory("stockcal").FullName;
+
+        protected PageTest()
+        {
+            Dialogs.Pending.Clear();
+            Connectivity.NetworkAccess = NetworkAccess.Internet;
+            FileSystem.AppDataDirectory = DataFolder;
+            App = new App();
+        }
+
+        protected T Open<T>(T page) where T : Page
+        {
+            App.MainPage = new NavigationPage(page);
+            Ui.Pump();
+            return page;
+        }
+
+        protected static IEnumerable<Element> Descendants(Element root) =>
+            new[] { root }.Concat(root.LogicalChildren.SelectMany(Descendants));
+
+        protected static T Named<T>(Element root, string name) => root.FindByName<T>(name);
+
+        protected static string Text(Element root, string name) => Named<Label>(root, name).Text;
+
+        protected void Type(Element root, string name, string text)
+        {
+            Named<Entry>(root, name).Text = text;
+            Ui.Pump();
+        }
+
+        protected void Click(Element root, string text)
+        {
+            Descendants(root).OfType<Button>().First(b => b.Text == text).SendClicked();
+            Ui.Pump();
+        }
+
+        protected Dialog Alert() => Dialogs.Pending.Single();
+
+        protected void Answer(string button)
+        {
+            Alert().Press(button);
+            Ui.Pump();
+        }
+
+        public void Dispose()
+        {
+            Directory.Delete(DataFolder, true);
+        }
+    }
+}
