@@ -53,6 +53,8 @@ namespace Xamarin.Forms
         public static readonly Color DarkGreen = FromRgb(0, 100, 0);
         public static readonly Color Blue = FromRgb(0, 0, 255);
         public static readonly Color DarkGray = FromRgb(169, 169, 169);
+        public static readonly Color Gray = FromRgb(128, 128, 128);
+        public static readonly Color Yellow = FromRgb(255, 255, 0);
         public static readonly Color Orange = FromRgb(255, 165, 0);
         public static readonly Color Beige = FromRgb(245, 245, 220);
 

@@ -52,6 +52,20 @@ namespace StockCal.Tests
             Ui.Pump();
         }
 
+        /// <summary>Taps the visible view that shows this text or image (or holds one that does) and has a tap gesture.</summary>
+        protected void Tap(Element root, string shown)
+        {
+            var view = Visible(root).OfType<View>().First(v => v.GestureRecognizers.Count > 0 && Visible(v).Any(e => Shows(e, shown)));
+            foreach (var tap in view.GestureRecognizers.OfType<TapGestureRecognizer>()) tap.SendTapped(view);
+            Ui.Pump();
+        }
+
+        static bool Shows(Element e, string shown) =>
+            e is Label label && label.Text == shown || e is Image image && image.Source?.ToString() == shown;
+
+        static IEnumerable<Element> Visible(Element root) =>
+            root is VisualElement v && !v.IsVisible ? Enumerable.Empty<Element>() : new[] { root }.Concat(root.LogicalChildren.SelectMany(Visible));
+
         protected Dialog Alert() => Dialogs.Pending.Single();
 
         protected void Answer(string button)

@@ -1,0 +1,7 @@
+namespace StockCal.Helper
+{
+    public class ResultData
+    {
+        public decimal Value { get; set; }
+    }
+}

@@ -1,0 +1,14 @@
+using Xamarin.Forms;
+using Xamarin.Forms.Xaml;
+
+namespace StockCal.controls
+{
+    [XamlCompilation(XamlCompilationOptions.Compile)]
+    public partial class ctlHeaderRow : ContentView
+    {
+        public ctlHeaderRow()
+        {
+            InitializeComponent();
+        }
+    }
+}
