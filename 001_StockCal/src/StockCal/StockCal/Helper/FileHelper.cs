@@ -1,4 +1,6 @@
+using System.Collections.Generic;
 using System.IO;
+using Newtonsoft.Json;
 using Xamarin.Essentials;
 
 namespace StockCal.Helper
@@ -7,6 +9,7 @@ namespace StockCal.Helper
     {
         private const string SavedStrategyFile = "SavedStrategy.json";
         private const string NiftyIndexFile = "NiftyIndexData.json";
+        private static readonly string[] HtmlFiles = { "WorldIndices.html", "WorldFutures.html", "WorldCurrencies.html" };
 
         public static string ReadData()
         {
@@ -21,6 +24,16 @@ namespace StockCal.Helper
         public static string ReadNiftyIndexData()
         {
             return ReadFile(NiftyIndexFile);
+        }
+
+        public static List<HairCutObj> GetHairCutData()
+        {
+            return JsonConvert.DeserializeObject<List<HairCutObj>>(ReadResource("haircut.json"));
+        }
+
+        public static string GetHtml(int index)
+        {
+            return ReadResource(HtmlFiles[index]);
         }
 
         internal static string ReadResource(string name)

@@ -1,0 +1,8 @@
+namespace StockCal.Helper
+{
+    public class HairCutObj
+    {
+        public string script { get; set; }
+        public double cut { get; set; }
+    }
+}
