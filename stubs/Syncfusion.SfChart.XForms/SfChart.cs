@@ -74,6 +74,7 @@ namespace Syncfusion.SfChart.XForms
         public List<ChartGradientColor> CustomGradientColors { get; } = new List<ChartGradientColor>();
     }
 
+    [ContentProperty(nameof(GradientStops))]
     public class ChartGradientColor
     {
         public Point StartPoint { get; set; }

@@ -90,7 +90,7 @@ namespace Xamarin.Forms
             if (stack.Count > 0) CurrentPage.SendDisappearing();
             page.Parent = this;
             pages.Add(page);
-            page.SendAppearing();
+            if (Parent != null) page.SendAppearing();
             return Task.CompletedTask;
         }
 

@@ -59,7 +59,7 @@ namespace Xamarin.Forms
         public static readonly Color Beige = FromRgb(245, 245, 220);
 
         static readonly Dictionary<string, Color> Names = typeof(Color).GetFields(BindingFlags.Public | BindingFlags.Static)
-            .Where(f => f.Name != nameof(Default)).ToDictionary(f => f.Name, f => (Color)f.GetValue(null));
+            .ToDictionary(f => f.Name, f => (Color)f.GetValue(null));
 
         internal static Color Parse(string text) => text.StartsWith("#") ? FromHex(text) : Names[text];
     }

@@ -11,7 +11,7 @@ namespace StockCal.Tests
         [Fact]
         public void SipCalculatorComputesEachDepositFrequency()
         {
-            var page = Open(new SipCaculator());
+            var page = Open(() => new SipCaculator());
             Assert.Equal("25290.86", Text(page, "lblMaturity"));
             Assert.Equal("24000", Text(page, "lblTotal"));
 
@@ -34,7 +34,7 @@ namespace StockCal.Tests
         [Fact]
         public void SipCalculatorAsksForAnEmptyField()
         {
-            var page = Open(new SipCaculator());
+            var page = Open(() => new SipCaculator());
             Type(page, "txtRate", " ");
             Click(page, "Calculate");
             var info = Named<PopupMessageCtl>(page, "ctlInfo");
@@ -46,7 +46,7 @@ namespace StockCal.Tests
         [Fact]
         public void SimpleInterest()
         {
-            var page = Open(new InterestCalc(1));
+            var page = Open(() => new InterestCalc(1));
             Assert.Equal("Simple Interest Calculator", page.Title);
             Assert.Equal("1140", Text(page, "lblMaturity"));
             Type(page, "txtAmt", "5000");
@@ -59,7 +59,7 @@ namespace StockCal.Tests
         [Fact]
         public void CompoundInterestForEachMaturity()
         {
-            var page = Open(new InterestCalc(2));
+            var page = Open(() => new InterestCalc(2));
             Assert.True(Named<Grid>(page, "grdComp").IsVisible);
             Assert.False(Named<Grid>(page, "grdSimple").IsVisible);
             Assert.Equal("1144.9", Text(page, "lblCompMaturity"));
@@ -72,7 +72,7 @@ namespace StockCal.Tests
         [Fact]
         public void DailyInterestNeedsNoTenure()
         {
-            var page = Open(new InterestCalc(3));
+            var page = Open(() => new InterestCalc(3));
             Assert.False(Named<Entry>(page, "txtIncomeTax").IsVisible);
             Assert.Equal("200100", Text(page, "lblMaturity"));
             Assert.Equal("100", Text(page, "lblTotal"));
@@ -84,7 +84,7 @@ namespace StockCal.Tests
         [Fact]
         public void GreekCalculatorPricesOnAppearingAndOnCalculate()
         {
-            var page = Open(new GreekCalc());
+            var page = Open(() => new GreekCalc());
             Assert.Equal("2.086", Text(page, "lblOptionCall"));
             Assert.Equal("3.710", Text(page, "lblOptionput"));
             Assert.Equal(Text(page, "lblGammaCall"), Text(page, "lblGammaput"));
@@ -100,7 +100,7 @@ namespace StockCal.Tests
         [Fact]
         public void GreekCalculatorAsksForAnEmptyField()
         {
-            var page = Open(new GreekCalc());
+            var page = Open(() => new GreekCalc());
             Type(page, "txtVol", "");
             Click(page, "Calculate");
             Assert.Equal("Enter Annual volatility", Text(Named<PopupMessageCtl>(page, "ctlInfo"), "lblMessage"));
@@ -109,7 +109,7 @@ namespace StockCal.Tests
         [Fact]
         public void VixRangesFromNiftyAndVix()
         {
-            var page = Open(new vix());
+            var page = Open(() => new vix());
             Assert.Equal("12600", Text(page, "lblAnnualHigh"));
             Assert.Equal("5400", Text(page, "lblAnnualLow"));
             Assert.Equal("10039", Text(page, "lblMonthlyHigh"));
@@ -125,7 +125,7 @@ namespace StockCal.Tests
         [Fact]
         public void VixRejectsANonNumber()
         {
-            var page = Open(new vix());
+            var page = Open(() => new vix());
             Type(page, "txtVix", "abc");
             Click(page, "Calculate");
             Assert.Equal("Enter valid value for VIX.", Alert().Message);

@@ -2,6 +2,8 @@ using System;
 using System.Collections.Generic;
 using System.IO;
 using System.Linq;
+using System.Threading;
+using StockCal.Server;
 using Xamarin.Essentials;
 using Xamarin.Forms;
 using Xamarin.Forms.Internals;
@@ -14,9 +16,10 @@ namespace StockCal.Tests
     /// <summary>Runs pages as the app does: one UI thread, the App's resources, a navigation stack.</summary>
     public abstract class PageTest : IDisposable
     {
-        protected readonly UiThread Ui = UiThread.Install();
+        protected readonly UiThread Ui = new UiThread();
         protected readonly App App;
         protected readonly string DataFolder = Directory.CreateTempSubdirectory("stockcal").FullName;
+        protected readonly MarketDataServer Server = MarketDataServer.Start();
 
         protected PageTest()
         {
@@ -24,10 +27,14 @@ namespace StockCal.Tests
             Connectivity.NetworkAccess = NetworkAccess.Internet;
             FileSystem.AppDataDirectory = DataFolder;
             App = new App();
+            App.ServiceUrl = Server.Url;
         }
 
-        protected T Open<T>(T page) where T : Page
+        /// <summary>Makes the page on the UI thread (xunit's own context would hold the page's async handlers) and shows it.</summary>
+        protected T Open<T>(Func<T> create) where T : Page
         {
+            SynchronizationContext.SetSynchronizationContext(Ui);
+            var page = create();
             App.MainPage = new NavigationPage(page);
             Ui.Pump();
             return page;
@@ -76,6 +83,7 @@ namespace StockCal.Tests
 
         public void Dispose()
         {
+            Server.Dispose();
             Directory.Delete(DataFolder, true);
         }
     }

@@ -30,7 +30,7 @@ namespace StockCal.Tests
         public void StrategyBuilderCalculatesTableGraphAndProfitAtClose()
         {
             File.WriteAllText(Path.Combine(DataFolder, "NiftyIndexData.json"), "[{\"index\":\"NIFTY 50\",\"last\":24512.35},{\"index\":\"INDIA VIX\",\"last\":14.2}]");
-            var page = Open(new StrategyBuilder(null));
+            var page = Open(() => new StrategyBuilder(null));
             Assert.Equal("24512", Named<Entry>(page, "txtIN").Text);
             Assert.Equal("24812", Named<Entry>(page, "txtCC").Text);
             Assert.Equal("1-Buy Put", Text(Legs(page)[0], "lblHd"));
@@ -67,7 +67,7 @@ namespace StockCal.Tests
         [Fact]
         public void StrategyBuilderRejectsInvalidInput()
         {
-            var page = Open(new StrategyBuilder(null));
+            var page = Open(() => new StrategyBuilder(null));
             Type(Legs(page)[0], "txtLS", "abc");
             Tap(page, "calc.png");
             Assert.Equal(" Enter valid value", Alert().Message);
@@ -101,7 +101,7 @@ namespace StockCal.Tests
         [Fact]
         public void StrategyBuilderSavesAndSavesAs()
         {
-            var page = Open(new StrategyBuilder(null));
+            var page = Open(() => new StrategyBuilder(null));
             FillLeg(Legs(page)[0], "9000", "50");
             Tap(page, "save.png");
             var dialog = Named<ctlSaveDialog>(page, "popupSaveView");
@@ -135,7 +135,7 @@ namespace StockCal.Tests
         [Fact]
         public void BestStrategyListsEachTabAndOpensTheStrategyComputed()
         {
-            var page = Open(new MainPage());
+            var page = Open(() => new MainPage());
             var list = Named<ListView>(page, "listSubMenu");
             Assert.Equal(new[] { "Long Call", "Bull Call Spread", "Bull Put Spread" }, list.ItemsSource.Cast<SubMenuEntity>().Select(s => s.Text));
             Tap(page, "Neutral");
@@ -159,7 +159,7 @@ namespace StockCal.Tests
         [Fact]
         public void SavedStrategiesListEditAndDelete()
         {
-            var page = Open(new MyFiles());
+            var page = Open(() => new MyFiles());
             Assert.True(Named<Label>(page, "lblMessage").IsVisible);
 
             var legs = new List<OptionInput> { new OptionInput { LotSize = 25, premium = 120, StrikePrice = 52000, OptionTypes = OptionType.SellCall } };
@@ -168,7 +168,7 @@ namespace StockCal.Tests
                 new SavedData { FileName = "Bank call", CurrentValue = "52000", ClosingValue = "51500", MidValue = "52000", TickValue = "200", Options = legs },
                 new SavedData { FileName = "Other", CurrentValue = "24000", ClosingValue = "24100", MidValue = "0", TickValue = "100", Options = legs }
             }));
-            page = Open(new MyFiles());
+            page = Open(() => new MyFiles());
             var list = Named<ListView>(page, "lstResult");
             Assert.False(Named<Label>(page, "lblMessage").IsVisible);
             Assert.Equal(2, list.LogicalChildren.Count());

@@ -11,7 +11,7 @@ namespace StockCal.Tests
         [Fact]
         public void HaircutListOrdersByScriptOrCutAndFilters()
         {
-            var page = Open(new Haircut());
+            var page = Open(() => new Haircut());
             var list = Named<ListView>(page, "lstResult");
             var rows = list.ItemsSource.Cast<HairCutObj>().ToList();
             Assert.True(rows.Count > 100);
@@ -35,7 +35,7 @@ namespace StockCal.Tests
         [Fact]
         public void WorldIndexLoadsEachTabsPage()
         {
-            var page = Open(new WorldIndex());
+            var page = Open(() => new WorldIndex());
             string Html() => ((HtmlWebViewSource)Named<WebView>(page, "webview").Source).Html;
             Assert.Contains("NSE:NIFTY", Html());
             Tap(page, "Future");

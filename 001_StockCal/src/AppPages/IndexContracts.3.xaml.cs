@@ -8,6 +8,9 @@ namespace StockCal.AppPages
 	{
 		private sealed partial class dc
 		{
+			internal object[] parentValues;
+			internal IndexContracts root;
+
 			internal object LoadDataTemplate ()
 			{
 				var viewCell = new ViewCell ();

@@ -3,21 +3,20 @@ using Xamarin.Forms;
 using Syncfusion.SfChart.XForms;
 using Newtonsoft.Json;
 using MathNet.Numerics.Random;
-using StockCal.Models;
-using StockCal.Assets;
 using Xamarin.Essentials;
-using StockCal.APIHelper;
 using StockCal.controls;
 
 namespace StockCal.AppPages
 {
-    [Xamarin.Forms.Xaml.XamlCompilation(Xamarin.Forms.Xaml.XamlCompilationOptions.Compile)]
     public partial class IndexContracts : ContentPage
     {
-        public IndexContracts()
-        {
-            InitializeComponent();
-        }
+        private Label lblDate, lblCatDII, lblDIIBuy, lblDIISell, lblDIINet, lblCatFII, lblFIIBuy, lblFIISell, lblFIINet;
+        private Label lblCatPro, lblProBuy, lblProSell, lblProNet, lblCatClient, lblClientBuy, lblClientSell, lblClientNet;
+        private LineSeries chrtDII, chrtFII, chrtClient, chrtPro;
+        private ContentView cntOPtionTable;
+        private ListView lstResult;
+        private PopupProgressBarCtl overlay;
+        private PopupMessageCtl overlayMessage;
 
         private void InitializeComponent()
         {
@@ -385,16 +384,6 @@ namespace StockCal.AppPages
             Grid.SetColumn(label, column);
             Grid.SetRow(label, 1);
             return label;
-        }
-
-        private void TapGestureClose_Tapped(object sender, EventArgs e)
-        {
-            DataTableAnim(600, false);
-        }
-
-        private void TapGestureDataTable_Tapped(object sender, EventArgs e)
-        {
-            DataTableAnim(600, true);
         }
     }
 

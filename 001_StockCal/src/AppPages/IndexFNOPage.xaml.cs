@@ -25,22 +25,4 @@ namespace StockCal.AppPages
         
     }
 
-    public class TextToColorConverter : IValueConverter
-    {
-        public object Convert(object value, Type targetType, object parameter, System.Globalization.CultureInfo culture)
-        {
-            int val = Int32.Parse(value.ToString());
-            if (val < 0)
-            {
-                return Color.Red;
-            }
-            else {
-                return Color.Green;
-            }
-        }
-        public object ConvertBack(object value, Type targetType, object parameter, System.Globalization.CultureInfo culture)
-        {
-            return default(Double?);
-        }
-    }
 }

@@ -3,7 +3,6 @@ using Xamarin.Forms.Xaml;
 
 namespace StockCal.AppPages
 {
-    [XamlCompilation(XamlCompilationOptions.Compile)]
     public partial class FIIIndexTrend : ContentPage
     {
         private DataTemplate CreateIndexOptionTrendTemplate()

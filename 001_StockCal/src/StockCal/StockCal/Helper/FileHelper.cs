@@ -26,6 +26,11 @@ namespace StockCal.Helper
             return ReadFile(NiftyIndexFile);
         }
 
+        public static void SaveNiftyIndexData(string data)
+        {
+            SaveFile(NiftyIndexFile, data);
+        }
+
         public static List<HairCutObj> GetHairCutData()
         {
             return JsonConvert.DeserializeObject<List<HairCutObj>>(ReadResource("haircut.json"));

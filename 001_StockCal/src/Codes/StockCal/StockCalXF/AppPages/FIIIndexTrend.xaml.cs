@@ -21,6 +21,14 @@ namespace StockCal.AppPages
             ID = id;
             Title = "FII Position in F&O";
             tab.InitData("Index", "strategy.png", "strategyred.png", "Stock", "stocknutralgray.png", "stocknutralcolor.png");
+            lstResult.ItemTemplate = new DataTemplate(() => CreateTrendCell("IndexLong", "IndexShort", "NetLong"));
+            lstResult2.ItemTemplate = CreateIndexOptionTrendTemplate();
+            lstStockResult.ItemTemplate = CreateStockTrendTemplate();
+            lstStockResult2.ItemTemplate = CreateStockOptionTemplate();
+            if (ID == 2)
+            {
+                tab_Tab2Click(null, null);
+            }
 
         }
 

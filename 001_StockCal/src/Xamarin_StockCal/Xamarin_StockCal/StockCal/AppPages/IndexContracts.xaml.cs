@@ -115,7 +115,7 @@ namespace StockCal.AppPages
 
                 var output = ListDII.Join(ListFii, DII => DII.ContractDate, FII => FII.ContractDate, (DII, FII) => new { DII, FII })
                                .Join(ListClient, e => e.FII.ContractDate, Clinet => Clinet.ContractDate, (e, Clinet) => new { e, Clinet })
-                               .Join(ListPro, e => e.e.FII.ContractDate, Pro => Pro.ContractDate, (e, Pro) => new { e.e.FII.ContractDate, FIINetValue = e.e.FII.NetValue, DIINetValue = e.e.DII.NetValue, ClientNetValue = e.Clinet.NetValue, ProNetValue = Pro.NetValue });
+                               .Join(ListPro, e => e.e.FII.ContractDate, Pro => Pro.ContractDate, (e, Pro) => new { dt = e.e.FII.ContractDate, fii = e.e.FII.NetValue, dii = e.e.DII.NetValue, clinet = e.Clinet.NetValue, pro = Pro.NetValue });
                 lstResult.ItemsSource = output;
             }
             catch (Exception ex)
