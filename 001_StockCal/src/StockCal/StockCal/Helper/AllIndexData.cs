@@ -4,5 +4,7 @@ namespace StockCal.Helper
     {
         public string index { get; set; }
         public double last { get; set; }
+        public double high { get; set; }
+        public double low { get; set; }
     }
 }
