@@ -110,10 +110,12 @@ namespace StockCal.Tests
         public void VixRangesFromNiftyAndVix()
         {
             var page = Open(() => new vix());
-            Assert.Equal("12600", Text(page, "lblAnnualHigh"));
-            Assert.Equal("5400", Text(page, "lblAnnualLow"));
-            Assert.Equal("10039", Text(page, "lblMonthlyHigh"));
-            Assert.Equal("7961", Text(page, "lblMonthlyLow"));
+            Assert.Equal("24512", Named<Entry>(page, "txtIndex").Text);
+            Assert.Equal("14", Named<Entry>(page, "txtVix").Text);
+            Assert.Equal("27944", Text(page, "lblAnnualHigh"));
+            Assert.Equal("21080", Text(page, "lblAnnualLow"));
+            Assert.Equal("25503", Text(page, "lblMonthlyHigh"));
+            Assert.Equal("23521", Text(page, "lblMonthlyLow"));
             Type(page, "txtIndex", "20000");
             Type(page, "txtVix", "10");
             Click(page, "Calculate");
@@ -130,7 +132,7 @@ namespace StockCal.Tests
             Click(page, "Calculate");
             Assert.Equal("Enter valid value for VIX.", Alert().Message);
             Answer("OK");
-            Assert.Equal("12600", Text(page, "lblAnnualHigh"));
+            Assert.Equal("27944", Text(page, "lblAnnualHigh"));
         }
     }
 }

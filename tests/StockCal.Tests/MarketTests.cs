@@ -164,15 +164,5 @@ namespace StockCal.Tests
             Assert.Equal(new[] { "WIPRO", "01 Dec 2026", "Wipro Limited" }, RowTexts(list, 0));
             AssertShadedByDate(list, item => ((ResultEntity)item).ResultDate);
         }
-
-        [Fact]
-        public void AllIndicesAreSavedAndPrefillVix()
-        {
-            var response = System.Threading.Tasks.Task.Run(() => new ServiceHelper().GetAllIndices()).Result;
-            FileHelper.SaveNiftyIndexData(response.Data);
-            var page = Open(() => new vix());
-            Assert.Equal("24512", Named<Entry>(page, "txtIndex").Text);
-            Assert.Equal("14", Named<Entry>(page, "txtVix").Text);
-        }
     }
 }

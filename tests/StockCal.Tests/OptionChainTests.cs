@@ -94,7 +94,6 @@ namespace StockCal.Tests
         [Fact]
         public void PivotPointsFromTheSavedIndexAndFromTypedValues()
         {
-            File.WriteAllText(Path.Combine(DataFolder, "NiftyIndexData.json"), File.ReadAllText(Path.Combine(System.AppContext.BaseDirectory, "data", "allindices.json")));
             var page = Open(() => new PivotPoint(1));
             Assert.Equal("24542.53", Named<Entry>(page, "txtHigh").Text);
             Assert.Equal(new[] { "24732.41", "24637.47", "24574.91", "24479.97", "24417.41", "24322.47", "24259.91" },

@@ -3,6 +3,9 @@ using System.Collections.Generic;
 using System.IO;
 using System.Linq;
 using System.Threading;
+using Android.Content.Res;
+using Android.Util;
+using StockCal.Droid;
 using StockCal.Server;
 using Xamarin.Essentials;
 using Xamarin.Forms;
@@ -13,7 +16,8 @@ using Xunit;
 
 namespace StockCal.Tests
 {
-    /// <summary>Runs pages as the app does: one UI thread, the App's resources, a navigation stack.</summary>
+    /// <summary>Starts the app as the device does (MainActivity, its App and Home, the server stand-in behind it)
+    /// and opens pages from Home on one UI thread.</summary>
     public abstract class PageTest : IDisposable
     {
         protected readonly UiThread Ui = new UiThread();
@@ -21,22 +25,35 @@ namespace StockCal.Tests
         protected readonly string DataFolder = Directory.CreateTempSubdirectory("stockcal").FullName;
         protected readonly MarketDataServer Server = MarketDataServer.Start();
 
+        protected readonly MainActivity Activity = new MainActivity { Resources = new Resources { DisplayMetrics = new DisplayMetrics { HeightPixels = 1920, Density = 3 } } };
+
         protected PageTest()
         {
             Dialogs.Pending.Clear();
+            Platform.Requests.Clear();
             Connectivity.NetworkAccess = NetworkAccess.Internet;
             FileSystem.AppDataDirectory = DataFolder;
-            App = new App();
             App.ServiceUrl = Server.Url;
+            SynchronizationContext.SetSynchronizationContext(Ui);
+            Activity.PerformCreate(null);
+            App = (App)Application.Current;
+            Ui.Pump();
         }
 
-        /// <summary>Makes the page on the UI thread (xunit's own context would hold the page's async handlers) and shows it.</summary>
-        protected T Open<T>(Func<T> create) where T : Page
+        protected NavigationPage Navigation => (NavigationPage)App.MainPage;
+
+        /// <summary>Runs the action on the UI thread (xunit's own context would hold the app's async handlers) and lets it settle.</summary>
+        protected void OnUi(Action action)
         {
             SynchronizationContext.SetSynchronizationContext(Ui);
-            var page = create();
-            App.MainPage = new NavigationPage(page);
+            action();
             Ui.Pump();
+        }
+
+        protected T Open<T>(Func<T> create) where T : Page
+        {
+            T page = null;
+            OnUi(() => Navigation.PushAsync(page = create()));
             return page;
         }
 
@@ -47,24 +64,15 @@ namespace StockCal.Tests
 
         protected static string Text(Element root, string name) => Named<Label>(root, name).Text;
 
-        protected void Type(Element root, string name, string text)
-        {
-            Named<Entry>(root, name).Text = text;
-            Ui.Pump();
-        }
+        protected void Type(Element root, string name, string text) => OnUi(() => Named<Entry>(root, name).Text = text);
 
-        protected void Click(Element root, string text)
-        {
-            Descendants(root).OfType<Button>().First(b => b.Text == text).SendClicked();
-            Ui.Pump();
-        }
+        protected void Click(Element root, string text) => OnUi(() => Descendants(root).OfType<Button>().First(b => b.Text == text).SendClicked());
 
         /// <summary>Taps the visible view that shows this text or image (or holds one that does) and has a tap gesture.</summary>
         protected void Tap(Element root, string shown)
         {
             var view = Visible(root).OfType<View>().First(v => v.GestureRecognizers.Count > 0 && Visible(v).Any(e => Shows(e, shown)));
-            foreach (var tap in view.GestureRecognizers.OfType<TapGestureRecognizer>()) tap.SendTapped(view);
-            Ui.Pump();
+            OnUi(() => view.GestureRecognizers.OfType<TapGestureRecognizer>().ToList().ForEach(tap => tap.SendTapped(view)));
         }
 
         static bool Shows(Element e, string shown) =>
@@ -75,11 +83,7 @@ namespace StockCal.Tests
 
         protected Dialog Alert() => Dialogs.Pending.Single();
 
-        protected void Answer(string button)
-        {
-            Alert().Press(button);
-            Ui.Pump();
-        }
+        protected void Answer(string button) => OnUi(() => Alert().Press(button));
 
         public void Dispose()
         {

@@ -14,8 +14,6 @@ namespace StockCal.Tests
 {
     public class StrategyTests : PageTest
     {
-        NavigationPage Navigation => (NavigationPage)App.MainPage;
-
         static List<ctlRow> Legs(Element page) => Named<StackLayout>(page, "stkDataRow").Children.Cast<ctlRow>().ToList();
 
         void FillLeg(ctlRow leg, string strike, string premium)
@@ -129,7 +127,7 @@ namespace StockCal.Tests
             Assert.Equal(50, saved[0].Options.Single().premium);
             Assert.Equal(60, saved[1].Options.Single().premium);
             Assert.Equal(OptionType.BuyPut, saved[1].Options.Single().OptionTypes);
-            Assert.Equal("9100", saved[1].CurrentValue);
+            Assert.Equal("24512", saved[1].CurrentValue);
         }
 
         [Fact]
@@ -142,8 +140,7 @@ namespace StockCal.Tests
             Assert.Equal("Short Straddle", list.ItemsSource.Cast<SubMenuEntity>().First().Text);
             Tap(page, "Bearish");
             Assert.Equal("Long Put", Descendants(list.LogicalChildren.First()).OfType<Label>().First().Text);
-            list.NotifyRowTapped(1);
-            Ui.Pump();
+            OnUi(() => list.NotifyRowTapped(1));
 
             var data = Assert.IsType<DataPage>(Navigation.CurrentPage);
             Assert.Equal("Bear Put Spread", data.Title);
@@ -179,8 +176,7 @@ namespace StockCal.Tests
             Assert.Equal("200", Named<Entry>(builder, "txtTick").Text);
             Assert.Equal("1-Sell Call", Text(Legs(builder).Single(), "lblHd"));
             Assert.Equal("25", Named<Entry>(Legs(builder)[0], "txtLS").Text);
-            Navigation.PopAsync();
-            Ui.Pump();
+            OnUi(() => Navigation.PopAsync());
 
             Tap(Named<ListView>(page, "lstResult").LogicalChildren.Last(), "delete.png");
             Assert.True(Named<ActionConfirmation>(page, "ctnDelete").IsVisible);

@@ -1,13 +1,17 @@
 using System;
 using System.Collections.Generic;
 using System.Linq;
+using System.Threading.Tasks;
 using Newtonsoft.Json;
 using StockCal.Data;
+using Xamarin.Essentials;
 
 namespace StockCal.Helper
 {
     public static class CommonFunc
     {
+        private const string PlayStoreUrl = "https://play.google.com/store/apps/details?id=com.stockcal";
+
         public static List<MenuEntity> GetSubMenu()
         {
             return JsonConvert.DeserializeObject<List<MenuEntity>>(FileHelper.ReadResource("StrategyMenu.json"));
@@ -47,6 +51,29 @@ namespace StockCal.Helper
         public static ResultData SellFutureValue(decimal closing, decimal entry, int lotSize)
         {
             return new ResultData { Value = (entry - closing) * lotSize };
+        }
+
+        public static async Task ShareEmail()
+        {
+            await Share.RequestAsync(new ShareTextRequest
+            {
+                Title = "StockCal",
+                Text = "Option strategies, market data and finance calculators for NSE traders: " + PlayStoreUrl
+            });
+        }
+
+        public static void RateMe()
+        {
+            Launcher.OpenAsync(new Uri(PlayStoreUrl));
+        }
+
+        public static async Task SendFeedbackEmail()
+        {
+            await Email.ComposeAsync(new EmailMessage
+            {
+                Subject = "StockCal feedback",
+                To = new List<string> { "feedback@stockcal.in" }
+            });
         }
 
         public static bool ValidateIntValues(string value)

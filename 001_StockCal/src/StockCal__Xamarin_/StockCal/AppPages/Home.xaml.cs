@@ -1,7 +1,5 @@
 using StockCal.controls;
-using StockCal.DbConnection.Repository;
 using StockCal.Helper;
-using StockCal.Models;
 using StockCal.WebService;
 using System;
 using System.Data.SqlTypes;

@@ -2,7 +2,6 @@
 
 namespace StockCal
 {
-	[global::System.CodeDom.Compiler.GeneratedCodeAttribute("Xamarin.Android.Build.Tasks", "13.1.99.25")]
 	public partial class Resource
 	{
 		static Resource()

@@ -1,0 +1,9 @@
+using Xamarin.Forms;
+
+namespace StockCal.Helper
+{
+    public class AdMobView : View
+    {
+        public string Ctlname { get; set; }
+    }
+}
