@@ -127,6 +127,7 @@ namespace Xamarin.Forms.Xaml
                 if (name.Namespace == X)
                 {
                     if (!inTemplate) scope.RegisterName(attribute.Value, obj);
+                    if (obj is Element named) named.StyleId = attribute.Value;
                 }
                 else if (name.LocalName.Contains('.'))
                     SetAttached(obj, element, name.LocalName, attribute.Value);
