@@ -10,8 +10,6 @@ using System.Runtime.CompilerServices;
 
 namespace Xamarin.Forms
 {
-    public enum BindingMode { Default, OneWay }
-
     public sealed class BindableProperty
     {
         public string PropertyName { get; }
@@ -46,7 +44,7 @@ namespace Xamarin.Forms
 
         public Binding() { }
 
-        public Binding(string path, BindingMode mode = BindingMode.Default, IValueConverter converter = null, object converterParameter = null, string stringFormat = null)
+        public Binding(string path, IValueConverter converter = null, string stringFormat = null)
         {
             Path = path;
             Converter = converter;
@@ -128,8 +126,8 @@ namespace Xamarin.Forms
 
     public static class BindableObjectExtensions
     {
-        public static void SetBinding(this BindableObject self, BindableProperty targetProperty, string path, BindingMode mode = BindingMode.Default, IValueConverter converter = null, string stringFormat = null) =>
-            self.SetBinding(targetProperty, new Binding(path, mode, converter, null, stringFormat));
+        public static void SetBinding(this BindableObject self, BindableProperty targetProperty, string path, IValueConverter converter = null, string stringFormat = null) =>
+            self.SetBinding(targetProperty, new Binding(path, converter, stringFormat));
     }
 
     public class Element : BindableObject

@@ -16,22 +16,15 @@ namespace Xamarin.Forms
 
         protected virtual void OnAppearing() { }
 
-        protected virtual void OnDisappearing() { }
-
         protected virtual bool OnBackButtonPressed() => false;
 
         public void SendAppearing() => OnAppearing();
-
-        public void SendDisappearing() => OnDisappearing();
 
         /// <summary>The host's back button: true when the page handled it.</summary>
         public bool SendBackButtonPressed() => OnBackButtonPressed();
 
         public Task DisplayAlert(string title, string message, string cancel) =>
             Dialogs.Show(title, message, cancel);
-
-        public async Task<bool> DisplayAlert(string title, string message, string accept, string cancel) =>
-            await Dialogs.Show(title, message, accept, cancel) == accept;
 
         public Task<string> DisplayActionSheet(string title, string cancel, string destruction, params string[] buttons) =>
             Dialogs.Show(title, null, buttons.Concat(new[] { destruction, cancel }).Where(b => b != null).ToArray());
@@ -58,47 +51,38 @@ namespace Xamarin.Forms
     public interface INavigation
     {
         IReadOnlyList<Page> NavigationStack { get; }
-        IReadOnlyList<Page> ModalStack { get; }
         Task PushAsync(Page page);
         Task<Page> PopAsync();
-        Task PushModalAsync(Page page);
         Task<Page> PopModalAsync();
     }
 
     public class NavigationPage : Page, INavigation
     {
         readonly List<Page> stack = new List<Page>();
-        readonly List<Page> modals = new List<Page>();
 
-        public NavigationPage(Page root) { Push(root, stack); }
+        public NavigationPage(Page root) { PushAsync(root); }
 
-        public Page CurrentPage => modals.LastOrDefault() ?? stack.Last();
+        public Page CurrentPage => stack.Last();
         public IReadOnlyList<Page> NavigationStack => stack;
-        public IReadOnlyList<Page> ModalStack => modals;
-        public override IEnumerable<Element> LogicalChildren => stack.Concat(modals);
+        public override IEnumerable<Element> LogicalChildren => stack;
 
-        public Task PushAsync(Page page) => Push(page, stack);
+        public Task<Page> PopAsync() => Task.FromResult(stack.Count > 1 ? Pop() : null);
 
-        public Task PushModalAsync(Page page) => Push(page, modals);
+        /// <summary>StockCal pushes no modal page, so there is none to pop.</summary>
+        public Task<Page> PopModalAsync() => Task.FromResult<Page>(null);
 
-        public Task<Page> PopAsync() => Task.FromResult(stack.Count > 1 ? Pop(stack) : null);
-
-        public Task<Page> PopModalAsync() => Task.FromResult(modals.Count > 0 ? Pop(modals) : null);
-
-        Task Push(Page page, List<Page> pages)
+        public Task PushAsync(Page page)
         {
-            if (stack.Count > 0) CurrentPage.SendDisappearing();
             page.Parent = this;
-            pages.Add(page);
+            stack.Add(page);
             if (Parent != null) page.SendAppearing();
             return Task.CompletedTask;
         }
 
-        Page Pop(List<Page> pages)
+        Page Pop()
         {
-            var page = pages.Last();
-            pages.Remove(page);
-            page.SendDisappearing();
+            var page = stack.Last();
+            stack.Remove(page);
             page.Parent = null;
             CurrentPage.SendAppearing();
             return page;
@@ -147,7 +131,7 @@ namespace Xamarin.Forms
         public override IEnumerable<Element> LogicalChildren => mainPage == null ? Enumerable.Empty<Element>() : new Element[] { mainPage };
     }
 
-    public class ResourceDictionary : IEnumerable<KeyValuePair<string, object>>
+    public class ResourceDictionary
     {
         readonly Dictionary<string, object> values = new Dictionary<string, object>();
 
@@ -165,10 +149,6 @@ namespace Xamarin.Forms
         }
 
         public object this[string key] => TryGetValue(key, out var value) ? value : throw new KeyNotFoundException(key);
-
-        public IEnumerator<KeyValuePair<string, object>> GetEnumerator() => values.GetEnumerator();
-
-        System.Collections.IEnumerator System.Collections.IEnumerable.GetEnumerator() => GetEnumerator();
     }
 
     public class Setter
@@ -211,8 +191,6 @@ namespace Xamarin.Forms
             size == NamedSize.Micro ? 10 : size == NamedSize.Small ? 14 : size == NamedSize.Large ? 22 : 17;
     }
 
-    public enum DependencyFetchTarget { GlobalInstance, NewInstance }
-
     [AttributeUsage(AttributeTargets.Assembly, AllowMultiple = true)]
     public class DependencyAttribute : Attribute
     {
@@ -226,7 +204,7 @@ namespace Xamarin.Forms
         static readonly Dictionary<Type, object> instances = new Dictionary<Type, object>();
 
         /// <summary>The implementor of T that an assembly names with [assembly: Dependency], made once.</summary>
-        public static T Get<T>(DependencyFetchTarget fetchTarget = DependencyFetchTarget.GlobalInstance) where T : class
+        public static T Get<T>() where T : class
         {
             if (instances.TryGetValue(typeof(T), out var instance)) return (T)instance;
             var type = AppDomain.CurrentDomain.GetAssemblies()

@@ -146,22 +146,20 @@ namespace Xamarin.Forms
     }
 
     public enum TextAlignment { Start, Center, End }
-    public enum FontAttributes { None, Bold, Italic }
+    public enum FontAttributes { None, Bold }
     public enum TextType { Text, Html }
-    public enum TextTransform { Default, None, Lowercase, Uppercase }
+    public enum TextTransform { Default, None }
     public enum StackOrientation { Vertical, Horizontal }
-    public enum ScrollOrientation { Vertical, Horizontal, Both }
+    public enum ScrollOrientation { Vertical, Horizontal }
     public enum SeparatorVisibility { Default, None }
-    public enum NamedSize { Default, Micro, Small, Medium, Large }
-    public enum TargetIdiom { Unsupported, Phone, Tablet, Desktop }
-    public enum ToolbarItemOrder { Default, Primary, Secondary }
+    public enum NamedSize { Micro, Small, Medium, Large }
+    public enum TargetIdiom { Phone, Tablet }
+    public enum ToolbarItemOrder { Default, Primary }
 
-    [Flags]
-    public enum AbsoluteLayoutFlags { None = 0, XProportional = 1, YProportional = 2, WidthProportional = 4, HeightProportional = 8, All = 15 }
+    public enum AbsoluteLayoutFlags { None = 0, All = 15 }
 
     public class Keyboard
     {
-        public static readonly Keyboard Default = new Keyboard();
         public static readonly Keyboard Numeric = new Keyboard();
     }
 

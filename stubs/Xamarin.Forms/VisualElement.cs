@@ -22,9 +22,7 @@ namespace Xamarin.Forms
         public double WidthRequest { get; set; } = -1;
         public double HeightRequest { get; set; } = -1;
         public double MinimumWidthRequest { get; set; } = -1;
-        public double Opacity { get; set; } = 1;
         public string Visual { get; set; }
-        public bool IsFocused { get; private set; }
 
         public ResourceDictionary Resources
         {
@@ -44,11 +42,7 @@ namespace Xamarin.Forms
 
         public INavigation Navigation => this as NavigationPage ?? (Parent as VisualElement)?.Navigation;
 
-        public bool Focus()
-        {
-            IsFocused = true;
-            return true;
-        }
+        public bool Focus() => true;
     }
 
     public class View : VisualElement
@@ -340,15 +334,11 @@ namespace Xamarin.Forms
 
     public class ItemTappedEventArgs : EventArgs
     {
-        public object Group { get; }
         public object Item { get; }
-        public int ItemIndex { get; }
 
-        public ItemTappedEventArgs(object group, object item, int itemIndex)
+        public ItemTappedEventArgs(object group, object item)
         {
-            Group = group;
             Item = item;
-            ItemIndex = itemIndex;
         }
     }
 
@@ -389,7 +379,7 @@ namespace Xamarin.Forms
         public void NotifyRowTapped(int index)
         {
             SelectedItem = cells[index].BindingContext;
-            ItemTapped?.Invoke(this, new ItemTappedEventArgs(null, SelectedItem, index));
+            ItemTapped?.Invoke(this, new ItemTappedEventArgs(null, SelectedItem));
         }
     }
 }

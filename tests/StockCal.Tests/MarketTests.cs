@@ -52,6 +52,10 @@ namespace StockCal.Tests
             Open(() => new IndexTrend(1));
             Assert.Equal("Data not available.", Alert().Message);
             Answer("OK");
+            App.ServiceUrl = "http://localhost:1/";
+            Open(() => new HolidayList());
+            Assert.Equal("Data not available.", Alert().Message);
+            Answer("OK");
 
             Connectivity.NetworkAccess = NetworkAccess.ConstrainedInternet;
             foreach (var create in new Func<Page>[] { () => new FIIDII(), () => new FIIIndexTrend(1), () => new IndexContracts(), () => new IndexTrend(1), () => new HolidayList(), () => new Result() })

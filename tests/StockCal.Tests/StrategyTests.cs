@@ -63,6 +63,21 @@ namespace StockCal.Tests
         }
 
         [Fact]
+        public void PayoffOfEachLegAtClosing()
+        {
+            Assert.Equal(-1000, CommonFunc.BuyCallValue(24400, 24500, 40, 25).Value);
+            Assert.Equal(1500, CommonFunc.BuyCallValue(24600, 24500, 40, 25).Value);
+            Assert.Equal(-1500, CommonFunc.SellCallValue(24600, 24500, 40, 25).Value);
+            Assert.Equal(1000, CommonFunc.SellCallValue(24400, 24500, 40, 25).Value);
+            Assert.Equal(1500, CommonFunc.BuyPutValue(24400, 24500, 40, 25).Value);
+            Assert.Equal(-1000, CommonFunc.BuyPutValue(24600, 24500, 40, 25).Value);
+            Assert.Equal(-1500, CommonFunc.SellPutValue(24400, 24500, 40, 25).Value);
+            Assert.Equal(1000, CommonFunc.SellPutValue(24600, 24500, 40, 25).Value);
+            Assert.Equal(2500, CommonFunc.BuyFutureValue(24600, 24500, 25).Value);
+            Assert.Equal(-2500, CommonFunc.SellFutureValue(24600, 24500, 25).Value);
+        }
+
+        [Fact]
         public void StrategyBuilderRejectsInvalidInput()
         {
             var page = Open(() => new StrategyBuilder(null));
