@@ -8,16 +8,7 @@ namespace Android.Gms.Ads
 {
     public sealed class AdSize
     {
-        public static readonly AdSize Banner = new AdSize(320, 50);
-
-        AdSize(int width, int height)
-        {
-            Width = width;
-            Height = height;
-        }
-
-        public int Width { get; }
-        public int Height { get; }
+        public static readonly AdSize Banner = new AdSize();
     }
 
     public class AdRequest
@@ -68,16 +59,7 @@ namespace Xamarin.Facebook.Ads
 
     public class AdError
     {
-        public static readonly AdError NoFill = new AdError(1001, "No fill");
-
-        public AdError(int errorCode, string errorMessage)
-        {
-            ErrorCode = errorCode;
-            ErrorMessage = errorMessage;
-        }
-
-        public int ErrorCode { get; }
-        public string ErrorMessage { get; }
+        public static readonly AdError NoFill = new AdError();
     }
 
     public interface IInterstitialAdListener
@@ -92,13 +74,9 @@ namespace Xamarin.Facebook.Ads
 
     public sealed class AdSize
     {
-        public static readonly AdSize Banner32050 = new AdSize(50);
-        public static readonly AdSize BannerHeight50 = new AdSize(50);
-        public static readonly AdSize BannerHeight90 = new AdSize(90);
-
-        AdSize(int height) { Height = height; }
-
-        public int Height { get; }
+        public static readonly AdSize Banner32050 = new AdSize();
+        public static readonly AdSize BannerHeight50 = new AdSize();
+        public static readonly AdSize BannerHeight90 = new AdSize();
     }
 
     public class AdView : ViewGroup, IAd
@@ -119,9 +97,8 @@ namespace Xamarin.Facebook.Ads
     {
         IInterstitialAdListener listener;
 
-        public InterstitialAd(Context context, string placementId) { PlacementId = placementId; }
+        public InterstitialAd(Context context, string placementId) { }
 
-        public string PlacementId { get; }
         public bool IsAdLoaded => false;
 
         public void SetAdListener(IInterstitialAdListener adListener) => listener = adListener;

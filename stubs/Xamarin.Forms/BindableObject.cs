@@ -13,17 +13,12 @@ namespace Xamarin.Forms
     public sealed class BindableProperty
     {
         public string PropertyName { get; }
-        public Type ReturnType { get; }
 
-        BindableProperty(string name, Type returnType)
-        {
-            PropertyName = name;
-            ReturnType = returnType;
-        }
+        BindableProperty(string name) { PropertyName = name; }
 
-        public static BindableProperty Create(string propertyName, Type returnType, Type declaringType) => new BindableProperty(propertyName, returnType);
+        public static BindableProperty Create(string propertyName, Type returnType, Type declaringType) => new BindableProperty(propertyName);
 
-        public static BindableProperty CreateAttached(string propertyName, Type returnType, Type declaringType) => new BindableProperty(propertyName, returnType);
+        public static BindableProperty CreateAttached(string propertyName, Type returnType, Type declaringType) => new BindableProperty(propertyName);
     }
 
     public interface IValueConverter

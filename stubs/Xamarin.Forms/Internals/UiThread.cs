@@ -29,8 +29,6 @@ namespace Xamarin.Forms.Internals
             }
         }
 
-        public override void Send(SendOrPostCallback d, object state) => d(state);
-
         public override void OperationStarted() => Interlocked.Increment(ref running);
 
         public override void OperationCompleted()
