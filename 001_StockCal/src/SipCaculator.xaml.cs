@@ -1,3 +1,4 @@
+using StockCal.Helper;
 using System;
 using Xamarin.Forms;
 using Xamarin.Forms.Xaml;
@@ -17,21 +18,21 @@ namespace StockCal.AppPages.tools
         void btnCalculate_Clicked(object sender, EventArgs e)
         {
             string principal = txtAmt.Text.Trim();
-            if (string.IsNullOrEmpty(principal))
+            if (!CommonFunc.ValidateDecimalValues(principal))
             {
                 ctlInfo.ShowMessage("Enter principal amount.", false, "Info");
                 return;
             }
             string rate = txtRate.Text.Trim();
-            if (string.IsNullOrEmpty(rate))
+            if (!CommonFunc.ValidateDecimalValues(rate))
             {
                 ctlInfo.ShowMessage("Enter interest rate.", false, "Info");
                 return;
             }
             string tenure = txtIncomeTax.Text.Trim();            
-            if (string.IsNullOrEmpty(tenure))
+            if (!CommonFunc.ValidateDecimalValues(tenure))
             {
-                ctlInfo.ShowMessage("Enter tenure(year)", false, "Info");
+                ctlInfo.ShowMessage("Enter tenure(months)", false, "Info");
                 return;
             }
             double pAmt = double.Parse(principal);

@@ -41,6 +41,10 @@ namespace StockCal.Tests
             Assert.True(info.IsVisible);
             Assert.Equal("Enter interest rate.", Text(info, "lblMessage"));
             Assert.Equal("Info", Text(info, "lblHeader"));
+            Type(page, "txtRate", "5");
+            Type(page, "txtIncomeTax", "abc");
+            Click(page, "Calculate");
+            Assert.Equal("Enter tenure(months)", Text(info, "lblMessage"));
         }
 
         [Fact]
@@ -54,6 +58,10 @@ namespace StockCal.Tests
             Click(page, "Calculate");
             Assert.Equal("6050", Text(page, "lblMaturity"));
             Assert.Equal("1050", Text(page, "lblTotal"));
+            Type(page, "txtIncomeTax", "1.5");
+            Click(page, "Calculate");
+            Assert.Equal("Enter tenure(year)", Text(Named<PopupMessageCtl>(page, "ctlInfo"), "lblMessage"));
+            Assert.Equal("6050", Text(page, "lblMaturity"));
         }
 
         [Fact]
@@ -95,6 +103,11 @@ namespace StockCal.Tests
             Assert.StartsWith("-0.4", Text(page, "lblDeltaput"));
             Assert.StartsWith("-", Text(page, "lblThetaCall"));
             Assert.StartsWith("-", Text(page, "lblRhoput"));
+            Type(page, "txtDividend", "25");
+            Type(page, "txtDaysLeft", "365");
+            Click(page, "Calculate");
+            Assert.Equal("0.169", Text(page, "lblRhoCall"));
+            Assert.Equal("-0.782", Text(page, "lblRhoput"));
         }
 
         [Fact]
@@ -104,6 +117,9 @@ namespace StockCal.Tests
             Type(page, "txtVol", "");
             Click(page, "Calculate");
             Assert.Equal("Enter Annual volatility", Text(Named<PopupMessageCtl>(page, "ctlInfo"), "lblMessage"));
+            Type(page, "txtUnderAmt", "abc");
+            Click(page, "Calculate");
+            Assert.Equal("Enter 'Price of the underlying'.", Text(Named<PopupMessageCtl>(page, "ctlInfo"), "lblMessage"));
         }
 
         [Fact]

@@ -90,10 +90,21 @@ namespace StockCal.Tests
             Tap(page, "calc.png");
             Assert.Equal("Enter Current Index/Share price.", Alert().Message);
             Answer("OK");
+            Type(page, "txtIN", "abc");
+            Tap(page, "calc.png");
+            Assert.Equal("Enter Current Index/Share price.", Alert().Message);
+            Answer("OK");
             Type(page, "txtIN", "9100");
             Type(page, "txtCC", "0");
             Tap(page, "calc.png");
             Assert.Equal("Expected closing price should be greater than 0.", Alert().Message);
+            Answer("OK");
+            Type(page, "txtCC", "xyz");
+            Tap(page, "refresh.png");
+            Assert.Single(Descendants(Named<StackLayout>(page, "stkResultList")).OfType<Grid>());
+            Type(Legs(page)[0], "txtTP", "");
+            Tap(page, "refresh.png");
+            Assert.Equal(" Enter valid value", Alert().Message);
             Answer("OK");
 
             Type(Legs(page)[0], "txtLS", "7.5");
@@ -166,6 +177,14 @@ namespace StockCal.Tests
             Assert.Equal("Profit : 15750", Text(calculator, "lblTotalProfit"));
             Tap(data, "Calculator");
             Assert.True(Named<ContentView>(data, "ctnTab2").IsVisible);
+            Type(calculator, "txtCC", "abc");
+            Tap(calculator, "calc.png");
+            Assert.Equal("Enter expected closing price.", Alert().Message);
+            Answer("OK");
+            Tap(calculator, "refresh.png");
+            Assert.Equal("Enter expected closing price.", Alert().Message);
+            Answer("OK");
+            Assert.Equal("Profit : 15750", Text(calculator, "lblTotalProfit"));
         }
 
         [Fact]

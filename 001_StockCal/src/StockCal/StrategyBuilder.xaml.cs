@@ -195,7 +195,7 @@ namespace StockCal
             }
             string _temp = "";
             _temp = txtIN.Text.Trim();
-            if (String.IsNullOrEmpty(_temp))
+            if (!CommonFunc.ValidateDecimalValues(_temp))
             {
                 await App.Current.MainPage.DisplayAlert("Info", "Enter Current Index/Share price.", "OK");
                 txtIN.Focus();
@@ -208,7 +208,7 @@ namespace StockCal
                 return;
             }
             _temp = txtCC.Text.Trim();
-            if (String.IsNullOrEmpty(_temp))
+            if (!CommonFunc.ValidateDecimalValues(_temp))
             {
                 await App.Current.MainPage.DisplayAlert("Info", "Enter expected closing price.", "OK");
                 txtCC.Focus();
@@ -255,7 +255,7 @@ namespace StockCal
 
 
             lst = new List<OptionStrategyDataList>();
-            decimal CC = decimal.Parse(txtCC.Text.Trim());
+            decimal.TryParse(txtCC.Text.Trim(), out decimal CC);
             for (int i = 10; i > 0; i--)
             {
                 if ((midPoint - (Tick * i)) > 0)
@@ -439,6 +439,14 @@ namespace StockCal
             {
                 await App.Current.MainPage.DisplayAlert("Info", "Add options(call or put)", "OK");
                 return;
+            }
+            foreach (var a in stkDataRow.Children)
+            {
+                if (!(a as ctlRow).isValid())
+                {
+                    await App.Current.MainPage.DisplayAlert("Info", " Enter valid value", "OK");
+                    return;
+                }
             }
             PopulateList();
         }

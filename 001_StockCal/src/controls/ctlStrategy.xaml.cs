@@ -98,7 +98,7 @@ namespace StockCal.controls
                 }
             }
 
-            if (string.IsNullOrEmpty(txtIN.Text.Trim()))
+            if (!Helper.CommonFunc.ValidateDecimalValues(txtIN.Text.Trim()))
             {
                 await Xamarin.Forms.Application.Current.MainPage.DisplayAlert("Info", "Enter Current Index/Share price.", "OK");
                 txtIN.Focus();
@@ -111,7 +111,7 @@ namespace StockCal.controls
                 return;
             }
             string CC = txtCC.Text.Trim();
-            if (string.IsNullOrEmpty(CC))
+            if (!Helper.CommonFunc.ValidateDecimalValues(CC))
             {
                 await Xamarin.Forms.Application.Current.MainPage.DisplayAlert("Info", "Enter expected closing price.", "OK");
                 txtCC.Focus();
@@ -154,7 +154,7 @@ namespace StockCal.controls
 
 
             lst = new System.Collections.Generic.List<Data.OptionStrategyDataList>();
-            decimal CC = decimal.Parse(txtCC.Text.Trim());
+            decimal.TryParse(txtCC.Text.Trim(), out decimal CC);
             for (int i = 10; i > 0; i--)
             {
                 lst.Add(new Data.OptionStrategyDataList() { ClosingValue = MidPoint - (Tick * i) });
@@ -288,6 +288,14 @@ namespace StockCal.controls
             {
                 await Xamarin.Forms.Application.Current.MainPage.DisplayAlert("Info", "Add options(call or put)", "OK");
                 return;
+            }
+            foreach (var ctl in stkDataRow.Children)
+            {
+                if (!(ctl as controls.ctlRow).isValid())
+                {
+                    await Xamarin.Forms.Application.Current.MainPage.DisplayAlert("Info", " Enter valid value", "OK");
+                    return;
+                }
             }
             PopulateList();
         }

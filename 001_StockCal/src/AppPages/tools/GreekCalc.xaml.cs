@@ -1,4 +1,5 @@
 using StockCal.controls;
+using StockCal.Helper;
 using System;
 using Xamarin.Forms;
 using Xamarin.Forms.Xaml;
@@ -32,7 +33,7 @@ namespace StockCal.AppPages.tools
         private void btnCalculate_Clicked(object sender, EventArgs e)
         {
             string txt = txtUnderAmt.Text.Trim();
-            if (string.IsNullOrEmpty(txt))
+            if (!CommonFunc.ValidateDecimalValues(txt))
             {
                 ctlInfo.ShowMessage("Enter 'Price of the underlying'.", false, "Info");
                 return;
@@ -40,7 +41,7 @@ namespace StockCal.AppPages.tools
             double under_weight = double.Parse(txt);
 
             txt = txtRate.Text.Trim();
-            if (string.IsNullOrEmpty(txt))
+            if (!CommonFunc.ValidateDecimalValues(txt))
             {
                 ctlInfo.ShowMessage("Enter Risk-free interest rate.", false, "Info");
                 return;
@@ -49,7 +50,7 @@ namespace StockCal.AppPages.tools
             Rate /= 100;
 
             txt = txtStrickPrise.Text.Trim();
-            if (string.IsNullOrEmpty(txt))
+            if (!CommonFunc.ValidateDecimalValues(txt))
             {
                 ctlInfo.ShowMessage("Enter Strike price", false, "Info");
                 return;
@@ -57,7 +58,7 @@ namespace StockCal.AppPages.tools
             double StrickPrise = double.Parse(txt);
 
             txt = txtDaysLeft.Text.Trim();
-            if (string.IsNullOrEmpty(txt))
+            if (!CommonFunc.ValidateDecimalValues(txt))
             {
                 ctlInfo.ShowMessage("Enter time of expirations", false, "Info");
                 return;
@@ -66,7 +67,7 @@ namespace StockCal.AppPages.tools
             DaysLeft /= 365;
 
             txt = txtVol.Text.Trim();
-            if (string.IsNullOrEmpty(txt))
+            if (!CommonFunc.ValidateDecimalValues(txt))
             {
                 ctlInfo.ShowMessage("Enter Annual volatility", false, "Info");
                 return;
@@ -75,7 +76,7 @@ namespace StockCal.AppPages.tools
             Volatility /= 100;
 
             txt = txtDividend.Text.Trim();
-            if (string.IsNullOrEmpty(txt))
+            if (!CommonFunc.ValidateDecimalValues(txt))
             {
                 ctlInfo.ShowMessage("Enter Dividend yield.", false, "Info");
                 return;
@@ -117,8 +118,8 @@ namespace StockCal.AppPages.tools
             lblVegaCall.Text = Vega_Call.ToString("0.000");
             lblVegaput.Text = Vega_Put.ToString("0.000");
 
-            double Rho_Call = (StrickPrise * DaysLeft * EXP(-1 * Rate * DaysLeft) * NORMSDIST(d2) * EXP(-1 * Dividend * DaysLeft)) / 100;
-            double Rho_Put = (-1 * StrickPrise * DaysLeft * EXP(-1 * Rate * DaysLeft) * NORMSDIST(-1 * d2) * EXP(-1 * Dividend * DaysLeft)) / 100;
+            double Rho_Call = (StrickPrise * DaysLeft * EXP(-1 * Rate * DaysLeft) * NORMSDIST(d2)) / 100;
+            double Rho_Put = (-1 * StrickPrise * DaysLeft * EXP(-1 * Rate * DaysLeft) * NORMSDIST(-1 * d2)) / 100;
 
             lblRhoCall.Text = Rho_Call.ToString("0.000");
             lblRhoput.Text = Rho_Put.ToString("0.000");

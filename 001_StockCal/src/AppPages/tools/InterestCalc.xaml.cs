@@ -1,3 +1,4 @@
+using StockCal.Helper;
 using System;
 using Xamarin.Forms;
 using Xamarin.Forms.Xaml;
@@ -56,19 +57,19 @@ namespace StockCal.AppPages.tools
         void btnCalculate_Clicked(object sender, EventArgs e)
         {
             String Amt = txtAmt.Text.Trim();
-            if (string.IsNullOrEmpty(Amt))
+            if (!CommonFunc.ValidateDecimalValues(Amt))
             {
                 ctlInfo.ShowMessage("Enter principal amount.", false, "Info");
                 return; 
             }
             String Rate = txtRate.Text.Trim();
-            if (string.IsNullOrEmpty(Rate))
+            if (!CommonFunc.ValidateDecimalValues(Rate))
             {
                 ctlInfo.ShowMessage("Enter interest rate.", false, "Info");
                 return; 
             }
             String Tenure = txtIncomeTax.Text.Trim();
-            if ((ID != 3) && (string.IsNullOrEmpty(Tenure)))
+            if ((ID != 3) && (!CommonFunc.ValidateIntValues(Tenure)))
             {
                 ctlInfo.ShowMessage("Enter tenure(year)", false, "Info");
                 return; 

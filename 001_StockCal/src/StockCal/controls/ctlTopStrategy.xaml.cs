@@ -51,7 +51,7 @@ namespace StockCal.controls
                 }
             }
 
-            if (string.IsNullOrEmpty(txtIN.Text.Trim()))
+            if (!CommonFunc.ValidateDecimalValues(txtIN.Text.Trim()))
             {
                 await Application.Current.MainPage.DisplayAlert("Info", "Enter Current Index/Share price.", "OK");
                 txtIN.Focus();
@@ -64,7 +64,7 @@ namespace StockCal.controls
                 return;
             }
             string txtCCVal = txtCC.Text.Trim();
-            if (string.IsNullOrEmpty(txtCCVal))
+            if (!CommonFunc.ValidateDecimalValues(txtCCVal))
             {
                 await Application.Current.MainPage.DisplayAlert("Info", "Enter expected closing price.", "OK");
                 txtCC.Focus();
@@ -109,6 +109,20 @@ namespace StockCal.controls
             if (stkDataRow.Children.Count == 0)
             {
                 await Application.Current.MainPage.DisplayAlert("Info", "Add options(call or put)", "OK");
+                return;
+            }
+            foreach (View item in stkDataRow.Children)
+            {
+                if (!((ctlRow)item).isValid())
+                {
+                    await Application.Current.MainPage.DisplayAlert("Info", " Enter valid value", "OK");
+                    return;
+                }
+            }
+            if (!CommonFunc.ValidateDecimalValues(txtCC.Text.Trim()))
+            {
+                await Application.Current.MainPage.DisplayAlert("Info", "Enter expected closing price.", "OK");
+                txtCC.Focus();
                 return;
             }
             isGraphVisibale = false;
