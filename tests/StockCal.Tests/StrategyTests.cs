@@ -185,6 +185,10 @@ namespace StockCal.Tests
             Assert.Equal("Enter expected closing price.", Alert().Message);
             Answer("OK");
             Assert.Equal("Profit : 15750", Text(calculator, "lblTotalProfit"));
+            Type(calculator, "txtIN", "abc");
+            Tap(calculator, "calc.png");
+            Assert.Equal("Enter Current Index/Share price.", Alert().Message);
+            Answer("OK");
         }
 
         [Fact]
