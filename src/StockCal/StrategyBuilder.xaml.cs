@@ -255,7 +255,6 @@ namespace StockCal
 
 
             lst = new List<OptionStrategyDataList>();
-            decimal.TryParse(txtCC.Text.Trim(), out decimal CC);
             for (int i = 10; i > 0; i--)
             {
                 if ((midPoint - (Tick * i)) > 0)

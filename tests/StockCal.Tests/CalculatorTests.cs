@@ -42,7 +42,7 @@ namespace StockCal.Tests
             Assert.Equal("Enter interest rate.", Text(info, "lblMessage"));
             Assert.Equal("Info", Text(info, "lblHeader"));
             Type(page, "txtRate", "5");
-            Type(page, "txtIncomeTax", "abc");
+            Type(page, "txtTenure", "abc");
             Click(page, "Calculate");
             Assert.Equal("Enter tenure(months)", Text(info, "lblMessage"));
         }
@@ -54,11 +54,11 @@ namespace StockCal.Tests
             Assert.Equal("Simple Interest Calculator", page.Title);
             Assert.Equal("1140", Text(page, "lblMaturity"));
             Type(page, "txtAmt", "5000");
-            Type(page, "txtIncomeTax", "3");
+            Type(page, "txtTenure", "3");
             Click(page, "Calculate");
             Assert.Equal("6050", Text(page, "lblMaturity"));
             Assert.Equal("1050", Text(page, "lblTotal"));
-            Type(page, "txtIncomeTax", "1.5");
+            Type(page, "txtTenure", "1.5");
             Click(page, "Calculate");
             Assert.Equal("Enter tenure(year)", Text(Named<PopupMessageCtl>(page, "ctlInfo"), "lblMessage"));
             Assert.Equal("6050", Text(page, "lblMaturity"));
@@ -81,7 +81,7 @@ namespace StockCal.Tests
         public void DailyInterestNeedsNoTenure()
         {
             var page = Open(() => new InterestCalc(3));
-            Assert.False(Named<Entry>(page, "txtIncomeTax").IsVisible);
+            Assert.False(Named<Entry>(page, "txtTenure").IsVisible);
             Assert.Equal("200100", Text(page, "lblMaturity"));
             Assert.Equal("100", Text(page, "lblTotal"));
             Type(page, "txtAmt", "");

@@ -130,7 +130,7 @@ namespace StockCal.Tests
         public void VixTrendShowsLineAndTable()
         {
             var page = Open(() => new IndexTrend(1));
-            var line = Named<LineSeries>(page, "chrtDII").ItemsSource.Cast<FiiDiiLineEntity>().ToList();
+            var line = Named<LineSeries>(page, "chrtVix").ItemsSource.Cast<FiiDiiLineEntity>().ToList();
             Assert.Equal(20, line.Count);
             Assert.Equal("09-Dec-2026", line.Last().ActionDate);
             Assert.Equal(15, line.Last().NetValue);

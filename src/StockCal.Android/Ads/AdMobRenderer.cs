@@ -6,7 +6,7 @@ using StockCal.Helper;
 using Xamarin.Facebook.Ads;
 using Xamarin.Forms;
 using Xamarin.Forms.Platform.Android;
-using DroidAdSize = Xamarin.Facebook.Ads.AdSize;
+using FacebookAdSize = Xamarin.Facebook.Ads.AdSize;
 
 using AdSize = Android.Gms.Ads.AdSize;
 using View = Xamarin.Forms.View;
@@ -26,8 +26,7 @@ namespace StockCal.Droid
                 string bannerID = App.AdmobBanner;
                 try
                 {
-                    var m = e.NewElement as AdMobView;
-                    if (m.Ctlname == "ExitAd")
+                    if ((e.NewElement as AdMobView).Ctlname == "ExitAd")
                     {
                         bannerID = App.AdmobBannerExit;
                     }
@@ -61,8 +60,7 @@ namespace StockCal.Droid
                 AdSize = AdSize.Banner,
                 AdUnitId = bannerID
             };
-            var requestbuilder = new AdRequest.Builder();
-            ad.LoadAd(requestbuilder.Build());
+            ad.LoadAd(new AdRequest.Builder().Build());
             (e.NewElement as AdMobView).HeightRequest = GetSmartBannerDpHeight();
             SetNativeControl(ad);
         }
@@ -89,18 +87,18 @@ namespace StockCal.Droid
             (e.NewElement as AdMobView).HeightRequest = GetSmartBannerDpHeight();
             SetNativeControl(adView);
         }
-        private DroidAdSize GetAdSize()
+        private FacebookAdSize GetAdSize()
         {
             var dpHeight = Resources.DisplayMetrics.HeightPixels / Resources.DisplayMetrics.Density;
             if (dpHeight <= 400)
             {
-                return DroidAdSize.Banner32050;
+                return FacebookAdSize.Banner32050;
             }
             if ((dpHeight > 400) && (dpHeight <= 720))
             {
-                return DroidAdSize.BannerHeight50;
+                return FacebookAdSize.BannerHeight50;
             }
-            return DroidAdSize.BannerHeight90;
+            return FacebookAdSize.BannerHeight90;
         }
     }
 }

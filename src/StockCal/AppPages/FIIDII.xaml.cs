@@ -25,10 +25,10 @@ namespace StockCal.AppPages {
 
       this.overlay.IsVisible = true;
       await Task.Delay(300);
-      PopulateTsbs();
+      PopulateData();
     }
 
-    private async void PopulateTsbs() {
+    private async void PopulateData() {
 
       try {
         this.overlay.IsVisible = true;
@@ -69,9 +69,9 @@ namespace StockCal.AppPages {
         this.chrtDII.ItemsSource = dtLstDII;
         this.chrtFII.ItemsSource = dtLstFII;
 
-        var lst = from person in dIIDate
-                  join pet in fIIDate on person.ActionDate equals pet.ActionDate
-                  select new { dt = person.ActionDate, DII = person.NetValue, FII = pet.NetValue };
+        var lst = from dii in dIIDate
+                  join fii in fIIDate on dii.ActionDate equals fii.ActionDate
+                  select new { dt = dii.ActionDate, DII = dii.NetValue, FII = fii.NetValue };
 
         this.lstResult.ItemsSource = lst;
 

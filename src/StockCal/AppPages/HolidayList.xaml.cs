@@ -25,11 +25,11 @@ namespace StockCal.AppPages
             {
                 overlay.IsVisible = true;
                 await System.Threading.Tasks.Task.Delay(300);
-                PopulateTsbs();
+                PopulateData();
             }
             
         }
-        private async void PopulateTsbs()
+        private async void PopulateData()
         {
             try
             {

@@ -6,7 +6,7 @@ namespace StockCal.AppPages
 {
 	public partial class IndexContracts
 	{
-		private sealed partial class dc
+		private sealed partial class ResultTemplateLoader
 		{
 			internal object[] parentValues;
 			internal IndexContracts root;

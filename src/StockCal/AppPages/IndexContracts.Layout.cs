@@ -311,7 +311,7 @@ namespace StockCal.AppPages
             var rootLayout = new AbsoluteLayout();
 
             var resultTemplate = new DataTemplate();
-            var resultTemplateLoader = new dc
+            var resultTemplateLoader = new ResultTemplateLoader
             {
                 parentValues = new object[] { resultTemplate, lstResult, tableGrid, tableLayout, cntOPtionTable, rootLayout, this },
                 root = this

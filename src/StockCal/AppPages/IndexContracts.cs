@@ -30,12 +30,12 @@ namespace StockCal.AppPages
             {
                 this.overlay.IsVisible = true;
                 await Task.Delay(300);
-                PopulateTsbs();
+                PopulateData();
             }
 
         }
 
-        private async void PopulateTsbs()
+        private async void PopulateData()
         {
             try
             {

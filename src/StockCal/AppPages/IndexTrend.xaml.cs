@@ -29,10 +29,10 @@ namespace StockCal.AppPages
             }
             overlay.IsVisible = true;
             await System.Threading.Tasks.Task.Delay(300);
-            PopulateTsbs();
+            PopulateData();
 
         }
-        async void PopulateTsbs()
+        async void PopulateData()
         {
             try
             {
@@ -53,7 +53,7 @@ namespace StockCal.AppPages
                 {
                     viixdata.Add(new FiiDiiLineEntity(a.PullDate.ToString("dd-MMM-yyyy"), Convert.ToDouble(a.Vix)));
                 }
-                chrtDII.ItemsSource = viixdata;
+                chrtVix.ItemsSource = viixdata;
                 lstResult.ItemsSource = all;
             }
             catch (Exception ex)

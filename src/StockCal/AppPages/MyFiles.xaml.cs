@@ -58,7 +58,7 @@ namespace StockCal.AppPages
             strat.Title = "Strategy Builder";
             await Navigation.PushAsync(strat);
         }
-        async void DeleteConfirmExpenseCtl_DeleteButtonEvent(object sender, EventArgs e)
+        async void ctnDelete_DeleteButtonEvent(object sender, EventArgs e)
         {
             try
             {

@@ -44,11 +44,11 @@ namespace StockCal.AppPages
         {
             overlay.IsVisible = true;
             await Task.Delay(300);
-            PopulateTsbs();
+            PopulateData();
 
         }
 
-        private async void PopulateTsbs()
+        private async void PopulateData()
         {
             try
             {
@@ -125,29 +125,29 @@ namespace StockCal.AppPages
             lst = new List<CommulativeEntity>();
             for (int i = 0; i < dtList.Count(); i++)
             {
-                CommulativeEntity UnSet = new CommulativeEntity();
-                UnSet.StrikePrice = dtList[i].strikePrice;
+                CommulativeEntity strikeEntity = new CommulativeEntity();
+                strikeEntity.StrikePrice = dtList[i].strikePrice;
 
                 double cummVal = 0;
                 double putVal = 0;
                 double CallVal = 0;
                 for (int j = i - 1; j >= 0; j--)
                 {
-                    cummVal += UnSet.StrikePrice - dtList[j].strikePrice;
-                    CallVal += (UnSet.StrikePrice - dtList[j].strikePrice) * dtList[j].CallIO;
+                    cummVal += strikeEntity.StrikePrice - dtList[j].strikePrice;
+                    CallVal += (strikeEntity.StrikePrice - dtList[j].strikePrice) * dtList[j].CallIO;
                 }
 
                 for (int a = i; a < dtList.Count(); a++)
                 {
-                    putVal += Math.Abs(UnSet.StrikePrice - dtList[a].strikePrice) * dtList[a].PutIO;
+                    putVal += Math.Abs(strikeEntity.StrikePrice - dtList[a].strikePrice) * dtList[a].PutIO;
                 }
 
-                UnSet.StrikeCumm = cummVal;
-                UnSet.CallVal = CallVal;
-                UnSet.PutVal = putVal;
-                UnSet.CallOI = dtList[i].CallIO;
-                UnSet.PutOI = dtList[i].PutIO;
-                lst.Add(UnSet);
+                strikeEntity.StrikeCumm = cummVal;
+                strikeEntity.CallVal = CallVal;
+                strikeEntity.PutVal = putVal;
+                strikeEntity.CallOI = dtList[i].CallIO;
+                strikeEntity.PutOI = dtList[i].PutIO;
+                lst.Add(strikeEntity);
             }
 
             foreach (CommulativeEntity me in lst)

@@ -43,9 +43,9 @@ namespace StockCal.AppPages
         {
             overlay.IsVisible = true;
             await Task.Delay(300);
-            PopulateTsbs();
+            PopulateData();
         }
-        private async void PopulateTsbs()
+        private async void PopulateData()
         {
             try
             {
@@ -53,10 +53,10 @@ namespace StockCal.AppPages
                 ServiceHelper svchelper = new ServiceHelper();
                 var responseData = await svchelper.GetNiftyPainData(this.NiftyType);
                 RawDatalst = JsonConvert.DeserializeObject<List<NiftyPainEntity>>(responseData.Data);
-                var strikeprice = RawDatalst.GroupBy(x => x.Expiry).Select(x => x.FirstOrDefault()).ToList();
-                lblTabHeader1.Text = strikeprice[0].Expiry;
-                lblTabHeader2.Text = strikeprice[1].Expiry;
-                lblTabHeader3.Text = strikeprice[2].Expiry;
+                var expiries = RawDatalst.GroupBy(x => x.Expiry).Select(x => x.FirstOrDefault()).ToList();
+                lblTabHeader1.Text = expiries[0].Expiry;
+                lblTabHeader2.Text = expiries[1].Expiry;
+                lblTabHeader3.Text = expiries[2].Expiry;
                 SelectedDate = lblTabHeader1.Text;
                 btnTab1_Clicked(null, null);
             }
@@ -128,8 +128,8 @@ namespace StockCal.AppPages
         {
             double TotalPut = lstData.Sum(x => x.PutOI);
             double TotalCall = lstData.Sum(x => x.CallOI);
-            double dobLable = TotalPut / TotalCall;
-            lblPCR.Text = dobLable.ToString("0.##");
+            double ratio = TotalPut / TotalCall;
+            lblPCR.Text = ratio.ToString("0.##");
         }
         private void TapGestureRecognizer_Tapped(object sender, EventArgs e)
         {

@@ -24,13 +24,13 @@ namespace StockCal.AppPages
         {
             overlay.IsVisible = true;
             await Task.Delay(300);
-            PopulateTsbs();
+            PopulateData();
         }
 
         /// <summary>
         /// API call
         /// </summary>
-        async void PopulateTsbs()
+        async void PopulateData()
         {
             try
             {
@@ -60,7 +60,7 @@ namespace StockCal.AppPages
 
         private async void TapGestureRecognizer_Tapped(object sender, EventArgs e)
         {
-            PopulateTsbs();
+            PopulateData();
         }
     }
 }

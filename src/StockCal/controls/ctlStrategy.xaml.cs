@@ -154,7 +154,6 @@ namespace StockCal.controls
 
 
             lst = new System.Collections.Generic.List<Data.OptionStrategyDataList>();
-            decimal.TryParse(txtCC.Text.Trim(), out decimal CC);
             for (int i = 10; i > 0; i--)
             {
                 lst.Add(new Data.OptionStrategyDataList() { ClosingValue = MidPoint - (Tick * i) });

@@ -148,7 +148,7 @@ namespace StockCal.controls
             catch { }
             if (startPoint <= 0)
             {
-                startPoint = ((ctlRow)((stkDataRow.Children[0]) as ctlRow)).getData().StrikePrice;
+                startPoint = (stkDataRow.Children[0] as ctlRow).getData().StrikePrice;
             }
 
             try
@@ -165,7 +165,6 @@ namespace StockCal.controls
             txtTick.Text = interval.ToString();
 
             lst = new List<OptionStrategyDataList>();
-            decimal closingValue = decimal.Parse(txtCC.Text.Trim());
             for (int i = 10; i > 0; i--)
             {
                 lst.Add(new OptionStrategyDataList()
@@ -188,7 +187,7 @@ namespace StockCal.controls
             int row = 1;
             int column = 0;
             decimal dt;
-            var dtL = default(decimal);
+            decimal dtL = 0;
             stkResultList.Children.Clear();
             ctlResultGrid ctlResult = new ctlResultGrid();
             ctlResult.CreateGrid(lst.Count + 1, stkDataRow.Children.Count + 2);
@@ -220,7 +219,7 @@ namespace StockCal.controls
             foreach (OptionStrategyDataList t in lst)
             {
                 column = 1;
-                dtL = default(decimal);
+                dtL = 0;
                 ctlResult.AddData(row, 0, t.ClosingValue);
                 for (int i = 0; i < stkDataRow.Children.Count; i++, column++)
                 {
@@ -284,11 +283,11 @@ namespace StockCal.controls
         void ValueAtClosing()
         {
             decimal closingValue = decimal.Parse(txtCC.Text.Trim());
-            decimal dt = default(decimal);
-            decimal dtL = default(decimal);
+            decimal dt = 0;
+            decimal dtL = 0;
             for (int i = 0; i < stkDataRow.Children.Count; i++)
             {
-                OptionInput l = ((stkDataRow.Children[i] as ctlRow)).getData();
+                OptionInput l = (stkDataRow.Children[i] as ctlRow).getData();
                 switch (l.OptionTypes)
                 {
 

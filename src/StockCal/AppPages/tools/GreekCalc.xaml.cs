@@ -38,7 +38,7 @@ namespace StockCal.AppPages.tools
                 ctlInfo.ShowMessage("Enter 'Price of the underlying'.", false, "Info");
                 return;
             }
-            double under_weight = double.Parse(txt);
+            double UnderlyingPrice = double.Parse(txt);
 
             txt = txtRate.Text.Trim();
             if (!CommonFunc.ValidateDecimalValues(txt))
@@ -84,14 +84,14 @@ namespace StockCal.AppPages.tools
             double Dividend = double.Parse(txt);
             Dividend /= 100;
 
-            double d1 = (Math.Log(under_weight / StrickPrise) + (Rate - Dividend + Math.Pow(Volatility, 2) / 2) * DaysLeft) /
+            double d1 = (Math.Log(UnderlyingPrice / StrickPrise) + (Rate - Dividend + Math.Pow(Volatility, 2) / 2) * DaysLeft) /
             (Volatility * Math.Sqrt(DaysLeft));
 
-            double d2 = (Math.Log(under_weight / StrickPrise) + (Rate - Dividend - Math.Pow(Volatility, 2) / 2) * DaysLeft) /
+            double d2 = (Math.Log(UnderlyingPrice / StrickPrise) + (Rate - Dividend - Math.Pow(Volatility, 2) / 2) * DaysLeft) /
             (Volatility * Math.Sqrt(DaysLeft));
 
-            double OptionPrice_Call = under_weight * EXP(-1 * Dividend * DaysLeft) * NORMSDIST(d1) - StrickPrise * EXP(-1 * Rate * DaysLeft) * NORMSDIST(d2);
-            double OptionPrice_Put = StrickPrise * EXP(-1 * Rate * DaysLeft) * NORMSDIST(-1 * d2) - under_weight * EXP(-1 * Dividend * DaysLeft) * NORMSDIST(-1 * d1);
+            double OptionPrice_Call = UnderlyingPrice * EXP(-1 * Dividend * DaysLeft) * NORMSDIST(d1) - StrickPrise * EXP(-1 * Rate * DaysLeft) * NORMSDIST(d2);
+            double OptionPrice_Put = StrickPrise * EXP(-1 * Rate * DaysLeft) * NORMSDIST(-1 * d2) - UnderlyingPrice * EXP(-1 * Dividend * DaysLeft) * NORMSDIST(-1 * d1);
 
             lblOptionCall.Text = OptionPrice_Call.ToString("0.000");
             lblOptionput.Text = OptionPrice_Put.ToString("0.000");
@@ -102,18 +102,18 @@ namespace StockCal.AppPages.tools
             lblDeltaCall.Text = Delta_Call.ToString("0.000");
             lblDeltaput.Text = Delta_Put.ToString("0.000");
 
-            double Theta_Call = (-1 * ((under_weight * (1 / Math.Sqrt(2 * Math.PI) * EXP(-1 * Math.Pow(d1, 2) / 2)) * Volatility * EXP(-1 * DaysLeft * Dividend)) / (2 * Math.Sqrt(DaysLeft))) + Dividend * under_weight * Delta_Call - Rate * StrickPrise * EXP(-1 * Rate * DaysLeft) * NORMSDIST(d2)) / 365;
-            double Theta_Put = (-1 * (under_weight * (1 / Math.Sqrt(2 * Math.PI) * EXP(-1 * Math.Pow(d1, 2) / 2)) * Volatility * EXP(-1 * DaysLeft * Dividend)) / (2 * Math.Sqrt(DaysLeft)) - Dividend * under_weight * NORMSDIST(-1 * d1) * EXP(-1 * DaysLeft * Dividend) + Rate * StrickPrise * EXP(-1 * Rate * DaysLeft) * NORMSDIST(-1 * d2)) / 365;
+            double Theta_Call = (-1 * ((UnderlyingPrice * (1 / Math.Sqrt(2 * Math.PI) * EXP(-1 * Math.Pow(d1, 2) / 2)) * Volatility * EXP(-1 * DaysLeft * Dividend)) / (2 * Math.Sqrt(DaysLeft))) + Dividend * UnderlyingPrice * Delta_Call - Rate * StrickPrise * EXP(-1 * Rate * DaysLeft) * NORMSDIST(d2)) / 365;
+            double Theta_Put = (-1 * (UnderlyingPrice * (1 / Math.Sqrt(2 * Math.PI) * EXP(-1 * Math.Pow(d1, 2) / 2)) * Volatility * EXP(-1 * DaysLeft * Dividend)) / (2 * Math.Sqrt(DaysLeft)) - Dividend * UnderlyingPrice * NORMSDIST(-1 * d1) * EXP(-1 * DaysLeft * Dividend) + Rate * StrickPrise * EXP(-1 * Rate * DaysLeft) * NORMSDIST(-1 * d2)) / 365;
 
             lblThetaCall.Text = Theta_Call.ToString("0.000");
             lblThetaput.Text = Theta_Put.ToString("0.000");
 
-            double Gamma_Cal = (1 / Math.Sqrt(2 * Math.PI) * EXP(-1 * Math.Pow(d1, 2) / 2) * EXP(-1 * DaysLeft * Dividend)) / (under_weight * Volatility * Math.Sqrt(DaysLeft));
+            double Gamma_Cal = (1 / Math.Sqrt(2 * Math.PI) * EXP(-1 * Math.Pow(d1, 2) / 2) * EXP(-1 * DaysLeft * Dividend)) / (UnderlyingPrice * Volatility * Math.Sqrt(DaysLeft));
             double Gamma_Put = Gamma_Cal;
             lblGammaCall.Text = Gamma_Cal.ToString("0.000");
             lblGammaput.Text = Gamma_Put.ToString("0.000");
 
-            double Vega_Call = (1 / Math.Sqrt(2 * Math.PI) * EXP(-1 * Math.Pow(d1, 2) / 2) * EXP(-1 * DaysLeft * Dividend) * under_weight * Math.Sqrt(DaysLeft)) / 100;
+            double Vega_Call = (1 / Math.Sqrt(2 * Math.PI) * EXP(-1 * Math.Pow(d1, 2) / 2) * EXP(-1 * DaysLeft * Dividend) * UnderlyingPrice * Math.Sqrt(DaysLeft)) / 100;
             double Vega_Put = Vega_Call;
             lblVegaCall.Text = Vega_Call.ToString("0.000");
             lblVegaput.Text = Vega_Put.ToString("0.000");

@@ -42,7 +42,7 @@ namespace StockCal.AppPages.tools
                 grdComp.IsVisible = false;
 
                 lblTenure.IsVisible = false;
-                txtIncomeTax.IsVisible = false;
+                txtTenure.IsVisible = false;
 
                 txtAmt.Text = "200000";
                 txtRate.Text = "0.05";
@@ -68,7 +68,7 @@ namespace StockCal.AppPages.tools
                 ctlInfo.ShowMessage("Enter interest rate.", false, "Info");
                 return; 
             }
-            String Tenure = txtIncomeTax.Text.Trim();
+            String Tenure = txtTenure.Text.Trim();
             if ((ID != 3) && (!CommonFunc.ValidateIntValues(Tenure)))
             {
                 ctlInfo.ShowMessage("Enter tenure(year)", false, "Info");

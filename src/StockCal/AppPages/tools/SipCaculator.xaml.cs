@@ -29,7 +29,7 @@ namespace StockCal.AppPages.tools
                 ctlInfo.ShowMessage("Enter interest rate.", false, "Info");
                 return;
             }
-            string tenure = txtIncomeTax.Text.Trim();            
+            string tenure = txtTenure.Text.Trim();            
             if (!CommonFunc.ValidateDecimalValues(tenure))
             {
                 ctlInfo.ShowMessage("Enter tenure(months)", false, "Info");
@@ -37,7 +37,7 @@ namespace StockCal.AppPages.tools
             }
             double pAmt = double.Parse(principal);
             double rateOfReturn = double.Parse(rate);
-            double tenureYrs = double.Parse(tenure);
+            double tenureMonths = double.Parse(tenure);
             double freqTime = 0;
             double tenureTimes = 0;
             double totalAmt = 0;
@@ -62,23 +62,23 @@ namespace StockCal.AppPages.tools
             {
                 case 0:
                     freqTime = (rateOfReturn / 100.00) / 12.00;
-                    tenureTimes = tenureYrs;
-                    totalAmt = pAmt * tenureYrs * 1.00;
+                    tenureTimes = tenureMonths;
+                    totalAmt = pAmt * tenureMonths * 1.00;
                     break;
                 case 1:
                     freqTime = (rateOfReturn / 100.00) / 4.00;
-                    tenureTimes = tenureYrs / 3.0; //for quarter
-                    totalAmt = pAmt * tenureYrs / 3.00;
+                    tenureTimes = tenureMonths / 3.0; //for quarter
+                    totalAmt = pAmt * tenureMonths / 3.00;
                     break;
                 case 2:
                     freqTime = (rateOfReturn / 100.00) / 2.00;
-                    tenureTimes = tenureYrs / 6.0; //for half yearly
-                    totalAmt = pAmt * tenureYrs / 6.00;
+                    tenureTimes = tenureMonths / 6.0; //for half yearly
+                    totalAmt = pAmt * tenureMonths / 6.00;
                     break;
                 case 3:
                     freqTime = (rateOfReturn / 100.00);
-                    tenureTimes = tenureYrs / 12.0;  //for year
-                    totalAmt = pAmt * tenureYrs / 12.00;
+                    tenureTimes = tenureMonths / 12.0;  //for year
+                    totalAmt = pAmt * tenureMonths / 12.00;
                     break;
                 default:
                     break;
