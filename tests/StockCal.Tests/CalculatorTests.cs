@@ -1,3 +1,4 @@
+using System.IO;
 using StockCal.AppPages;
 using StockCal.AppPages.tools;
 using StockCal.controls;
@@ -43,6 +44,10 @@ namespace StockCal.Tests
             Assert.Equal("Info", Text(info, "lblHeader"));
             Type(page, "txtRate", "5");
             Type(page, "txtTenure", "abc");
+            Click(page, "Calculate");
+            Assert.Equal("Enter tenure(months)", Text(info, "lblMessage"));
+            Type(page, "txtTenure", "24-");
+            Type(page, "txtRate", "6");
             Click(page, "Calculate");
             Assert.Equal("Enter tenure(months)", Text(info, "lblMessage"));
         }
@@ -108,6 +113,12 @@ namespace StockCal.Tests
             Click(page, "Calculate");
             Assert.Equal("0.169", Text(page, "lblRhoCall"));
             Assert.Equal("-0.782", Text(page, "lblRhoput"));
+            Type(page, "txtUnderAmt", "1000000");
+            Type(page, "txtStrickPrise", "1000000");
+            Type(page, "txtDividend", "0");
+            Click(page, "Calculate");
+            Assert.Equal("123359.989", Text(page, "lblOptionCall"));
+            Assert.Equal("74589.414", Text(page, "lblOptionput"));
         }
 
         [Fact]
@@ -149,6 +160,10 @@ namespace StockCal.Tests
             Assert.Equal("Enter valid value for VIX.", Alert().Message);
             Answer("OK");
             Assert.Equal("27944", Text(page, "lblAnnualHigh"));
+
+            File.WriteAllText(Path.Combine(DataFolder, "NiftyIndexData.json"), "[]");
+            Open(() => new vix());
+            Assert.Equal("Index data is not available yet, enter Current Price and VIX.", Alert().Message);
         }
     }
 }

@@ -110,9 +110,14 @@ namespace StockCal.Tests
             Type(page, "txtLow", "x");
             Click(page, "Calculate");
             Assert.Equal("Enter valid value for Low.", Alert().Message);
+            Answer("OK");
 
             var finNifty = Open(() => new PivotPoint(3));
             Assert.Equal("23812.2", Text(finNifty, "lblPivot"));
+
+            File.WriteAllText(Path.Combine(DataFolder, "NiftyIndexData.json"), "[]");
+            Open(() => new PivotPoint(1));
+            Assert.Equal("Index data is not available yet, enter High, Low and Close.", Alert().Message);
         }
     }
 }

@@ -109,6 +109,8 @@ namespace StockCal.Tests
 
             Type(Legs(page)[0], "txtLS", "7.5");
             Assert.Equal("75", Named<Entry>(Legs(page)[0], "txtLS").Text);
+            Type(Legs(page)[0], "txtLS", ".5");
+            Assert.Equal("75", Named<Entry>(Legs(page)[0], "txtLS").Text);
 
             for (int i = 0; i < 10; i++)
             {
@@ -185,6 +187,12 @@ namespace StockCal.Tests
             Assert.Equal("Enter expected closing price.", Alert().Message);
             Answer("OK");
             Assert.Equal("Profit : 15750", Text(calculator, "lblTotalProfit"));
+            Type(calculator, "txtCC", "24200");
+            Type(calculator, "txtMidPoint", "500");
+            Type(calculator, "txtTick", "100");
+            Tap(calculator, "refresh.png");
+            var table = Descendants(Named<StackLayout>(calculator, "stkResultList")).OfType<Grid>().Single();
+            Assert.Equal("100", table.Children.OfType<Label>().Single(l => Grid.GetRow(l) == 1 && Grid.GetColumn(l) == 0).Text);
             Type(calculator, "txtIN", "abc");
             Tap(calculator, "calc.png");
             Assert.Equal("Enter Current Index/Share price.", Alert().Message);

@@ -27,6 +27,7 @@ namespace StockCal.AppPages
             }
             catch (Exception)
             {
+                Application.Current.MainPage.DisplayAlert("Error", "Unable to process your request, try again.", "OK");
             }
         }
 

@@ -47,6 +47,7 @@ namespace StockCal.AppPages
             }
             catch (Exception)
             {
+                Application.Current.MainPage.DisplayAlert("Info", "Index data is not available yet, enter High, Low and Close.", "OK");
             }
         }
 

@@ -26,7 +26,7 @@ namespace StockCal.AppPages
                 txtVix.Text=last.ToString();
             }
             catch(Exception) {
-
+                Application.Current.MainPage.DisplayAlert("Info", "Index data is not available yet, enter Current Price and VIX.", "OK");
             }
         }
         void claculate() {

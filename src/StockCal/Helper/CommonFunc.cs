@@ -1,5 +1,6 @@
 using System;
 using System.Collections.Generic;
+using System.Globalization;
 using System.Linq;
 using System.Threading.Tasks;
 using Newtonsoft.Json;
@@ -83,7 +84,8 @@ namespace StockCal.Helper
 
         public static bool ValidateDecimalValues(string value)
         {
-            return decimal.TryParse(value, out _);
+            // no trailing sign: the calculators read these values with double.Parse, which takes none
+            return decimal.TryParse(value, NumberStyles.Number & ~NumberStyles.AllowTrailingSign, CultureInfo.CurrentCulture, out _);
         }
     }
 }

@@ -66,7 +66,8 @@ namespace StockCal.controls
             int cp = decimal.ToInt32(closing);
             for (int i = 10; i > 0; i--)
             {
-                lst.Add(new OptionDataList { ClosingValue = closing - (tick * i), BackColor = "#FFFFFF" });
+                if (closing - (tick * i) > 0)
+                    lst.Add(new OptionDataList { ClosingValue = closing - (tick * i), BackColor = "#FFFFFF" });
             }
             lst.Add(new OptionDataList { ClosingValue = closing, BackColor = "#e8f4f8" });
             for (int i = 1; i <= 10; i++)

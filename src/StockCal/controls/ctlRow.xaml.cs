@@ -135,7 +135,7 @@ namespace StockCal.controls
         {
             string s = e.NewTextValue;
             int i = s.IndexOf('.');
-            if (i > 0)
+            if (i >= 0)
             {
                 txtLS.Text = e.OldTextValue;
             }

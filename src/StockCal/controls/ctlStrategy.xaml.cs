@@ -156,7 +156,8 @@ namespace StockCal.controls
             lst = new System.Collections.Generic.List<Data.OptionStrategyDataList>();
             for (int i = 10; i > 0; i--)
             {
-                lst.Add(new Data.OptionStrategyDataList() { ClosingValue = MidPoint - (Tick * i) });
+                if (MidPoint - (Tick * i) > 0)
+                    lst.Add(new Data.OptionStrategyDataList() { ClosingValue = MidPoint - (Tick * i) });
             }
             lst.Add(new Data.OptionStrategyDataList() { ClosingValue = MidPoint });
             for (int i = 1; i <= 10; i++)

@@ -167,10 +167,13 @@ namespace StockCal.controls
             lst = new List<OptionStrategyDataList>();
             for (int i = 10; i > 0; i--)
             {
-                lst.Add(new OptionStrategyDataList()
+                if (startPoint - (interval * i) > 0)
                 {
-                    ClosingValue = startPoint - (interval * i)
-                });
+                    lst.Add(new OptionStrategyDataList()
+                    {
+                        ClosingValue = startPoint - (interval * i)
+                    });
+                }
             }
             lst.Add(new OptionStrategyDataList()
             {

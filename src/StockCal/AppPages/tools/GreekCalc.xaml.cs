@@ -20,14 +20,15 @@ namespace StockCal.AppPages.tools
             }
             catch (Exception)
             {
-
+                Application.Current.MainPage.DisplayAlert("Error", "Unable to process your request, try again.", "OK");
             }
 
         }
 
         protected override void OnAppearing()
         {
-             btnCalculate_Clicked(null, null);
+            if (txtUnderAmt != null)
+                btnCalculate_Clicked(null, null);
         }
 
         private void btnCalculate_Clicked(object sender, EventArgs e)
@@ -128,7 +129,7 @@ namespace StockCal.AppPages.tools
 
         double EXP(double x)
         {
-            return Math.Pow(2.718280, x);
+            return Math.Exp(x);
         }
 
         double NORMSDIST(double x)
