@@ -47,8 +47,9 @@ namespace StockCal.Droid
             {
                 faceBookAd.Show();
             }
-            else
+            else if (App.IsGoogleAd() != (googleAd != null))
             {
+                // the ad failed to load, so the other network prepares the next one; one still loading is left to load
                 PrepareInterstitialAd();
             }
         }

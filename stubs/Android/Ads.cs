@@ -8,7 +8,7 @@ namespace Android.Gms.Ads
 {
     public sealed class AdSize
     {
-        public static readonly AdSize Banner = new AdSize();
+        public static readonly AdSize SmartBanner = new AdSize();
     }
 
     public class AdRequest

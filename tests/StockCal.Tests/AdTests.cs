@@ -13,10 +13,12 @@ namespace StockCal.Tests
         public void AFailedNetworkHandsTheNextAdToTheOther()
         {
             App.SetLastFailedAD(true);
-            GetDeviceInfo.ShowInterstitialAd();
+            GetDeviceInfo.PrepareInterstitialAd();
             Assert.False(App.IsGoogleAd());
             GetDeviceInfo.ShowInterstitialAd();
             Assert.True(App.IsGoogleAd());
+            GetDeviceInfo.ShowInterstitialAd();
+            Assert.False(App.IsGoogleAd());
         }
 
         static AdMobView Render(AdMobView view, int heightPixels, float density, out AdMobRenderer renderer)
@@ -34,6 +36,7 @@ namespace StockCal.Tests
             var exit = Render(new AdMobView { Ctlname = "ExitAd" }, 1920, 3, out var renderer);
             var google = Assert.IsType<Android.Gms.Ads.AdView>(renderer.Control);
             Assert.Equal(App.AdmobBannerExit, google.AdUnitId);
+            Assert.Equal(Android.Gms.Ads.AdSize.SmartBanner, google.AdSize);
             Assert.Equal(50, exit.HeightRequest);
 
             var tall = Render(new AdMobView(), 2400, 2, out renderer);

@@ -57,7 +57,7 @@ namespace StockCal.Droid
         {
             var ad = new Android.Gms.Ads.AdView(Context)
             {
-                AdSize = AdSize.Banner,
+                AdSize = AdSize.SmartBanner,
                 AdUnitId = bannerID
             };
             ad.LoadAd(new AdRequest.Builder().Build());
